@@ -57,7 +57,7 @@ public class CompanyRankUIControl : MonoBehaviour
             }
             GameObject.Find("Canvas/Gen/CompanyRankPanel/back/RankPanel/mask/RankPanel/CompayPanel11/CompanyName").GetComponent<Text>().text = QuestionModel.instance.companyName;
             GameObject.Find("Canvas/Gen/CompanyRankPanel/back/RankPanel/mask/RankPanel/CompayPanel11/CompanyAssests").GetComponent<Text>().text = UIManager.instance.dataNormali(QuestionModel.currentData[1], 1);
-            GameObject.Find("Canvas/Gen/CompanyRankPanel/back/RankPanel/mask/RankPanel/CompayPanel11/RankNum").GetComponent<Text>().text = CurrRankCount.ToString();
+            GameObject.Find("Canvas/Gen/CompanyRankPanel/back/RankPanel/mask/RankPanel/CompayPanel11/RankNum").GetComponent<Text>().text = (CurrRankCount + 1).ToString();
 
         }
         else

@@ -181,7 +181,8 @@ public class GameManage : MonoBehaviour
         QuestionModel.currentData[1],
         questionM.countRank(QuestionModel.currentData[5]),
         QuestionModel.currentData[3],
-        QuestionModel.currentData[2]);
+        QuestionModel.currentData[2],
+        QuestionModel.currentData[7]);
 
         QuestionModel.instance.AddNewQuestion();
 
@@ -232,6 +233,24 @@ public class GameManage : MonoBehaviour
         InitCompanyList();
         InitRandEventList();
         BaseFunc.instance.InitSensiTxtBank();
+    }
+
+    /// <summary>
+    /// Loading step after initModel: the saved run goes back into the models, then the key check
+    /// runs before the first screen opens.
+    /// </summary>
+    public void LoadingGame()
+    {
+        AddGameState(GameState.Loading);
+        SaveDataModel.LoadData(Record.LoadData(SaveDataModel.GetSavePath()));
+        if (GameConfig.instance.HaoYou && !isActivation && UIManager.instance.CheckNeedKeyUI())
+        {
+            UIManager.instance.ShowKeyCheckUI();
+        }
+        else
+        {
+            ChangeToOriginState();
+        }
     }
 
     public void weekAddOffline()
@@ -475,6 +494,7 @@ public class GameManage : MonoBehaviour
             if (GameStateClass[(int)gamestate] > num)
             {
                 a = gamestate;
+                num = GameStateClass[(int)gamestate];
             }
         }
         GameManage.gameState = a;
@@ -699,7 +719,7 @@ public class GameManage : MonoBehaviour
     }
 
     /// <summary>
-    /// Places a company by rank. For rank 5, assets are the average of entries [3] and [2]. Past
+    /// Places a company by rank. For rank 5, assets are the average of entries [4] and [3]. Past
     /// the end, it takes 80% of the last entry. For rank 1 or 2, it takes 120% of the top. With
     /// m_OnlyMax, an existing entry is replaced only when the new rank is better, i.e. a smaller
     /// number.
@@ -723,7 +743,7 @@ public class GameManage : MonoBehaviour
             }
             else
             {
-                comps.Assests = (CompanyAssestsList[m_Rank - 2].Assests + CompanyAssestsList[m_Rank - 3].Assests) / 2f;
+                comps.Assests = (CompanyAssestsList[m_Rank - 1].Assests + CompanyAssestsList[m_Rank - 2].Assests) / 2f;
             }
         }
         else

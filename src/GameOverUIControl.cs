@@ -60,7 +60,7 @@ public class GameOverUIControl : MonoBehaviour
         }
         // Stops the chart sound once the last bar for the played span is reached; this runs every
         // frame after that, not just once.
-        if (index >= 104 || index > Mathf.FloorToInt(gameM.weekCurr / QuestionModel.gameDura * 104))
+        if (index >= 104 || index >= Mathf.FloorToInt(gameM.weekCurr / QuestionModel.gameDura * 104))
         {
             transform.Find("blackPanel/histogramPanel").GetComponent<AudioSource>().Stop();
         }
@@ -136,8 +136,8 @@ public class GameOverUIControl : MonoBehaviour
         QuestionModel.instance.LongProfit = LongProfit;
 
         // A smaller countRank result counts as a better rank, so the badge shows when it is
-        // strictly below the stored best.
-        if (questionM.countRank(questionM.rankMax) < questionM.countRank(BossM.HisMaxRank))
+        // strictly below the stored best rank.
+        if (questionM.countRank(questionM.rankMax) < BossM.HisMaxRank)
         {
             transform.Find("blackPanel/gameOver/Rank/NewRecord").GetComponent<RectTransform>().sizeDelta = new Vector2(60, 48);
         }

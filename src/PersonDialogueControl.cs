@@ -629,6 +629,6 @@ public class PersonDialogueControl : MonoBehaviour
     public void GetFinanc()
     {
         float TemGet = QuestionModel.instance.FinancRes();
-        QuestionModel.instance.changeOneData("self", TemGet * .9f, 1);
+        QuestionModel.instance.changeOneData("self", TemGet * .9f, 1, false);
     }
 }

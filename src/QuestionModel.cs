@@ -36,6 +36,7 @@ public class QuestionModel : MonoBehaviour
     {
         WorldEvent,
         Question,
+        GameEvent,
     }
 
     //强调方
@@ -46,6 +47,17 @@ public class QuestionModel : MonoBehaviour
         Design,
         Program,
         Draw,
+    }
+
+    //结算提示用的数值序号（对应currentData）
+    public enum statusType
+    {
+        DAU = 0,
+        Loophole = 2,
+        MoraleSkill = 3,
+        Active = 4,
+        Fans = 5,
+        MoraleViolence = 6,
     }
 
     //数值序号
@@ -932,13 +944,14 @@ public class QuestionModel : MonoBehaviour
         {
             if (CurrPlatList[i].PlatName == m_PlatName)
             {
-                CurrPlatList[i] = m_CurrData;
                 // Only the change in players and bug since m_SaveData is added to the totals.
-                // Income and morale are added in full.
+                // Income and morale are added in full. The entry takes the new data afterwards,
+                // so the change is not added to it twice.
                 changeOneData(m_PlatName, m_CurrData.Player - m_SaveData.Player, 0, false);
                 changeOneData(m_PlatName, m_CurrData.Bug - m_SaveData.Bug, 2, false);
                 changeOneData(m_PlatName, m_CurrData.Income, 1, false);
                 changeOneData(m_PlatName, m_CurrData.Morale, 3, false);
+                CurrPlatList[i] = m_CurrData;
             }
         }
     }
@@ -1033,11 +1046,10 @@ public class QuestionModel : MonoBehaviour
             reportBug = resultNum;
             return reportBug;
         }
-        // Any other name applies the whole amount to the first live platform in the list and
-        // returns right away. The name itself is not matched here.
+        // Any other name applies the whole amount to that live platform and returns right away.
         for (int i = 0; i < CurrPlatList.Count; i++)//增加运营平台 Bug 数值
         {
-            if (CurrPlatList[i].isOnPlat)
+            if (CurrPlatList[i].isOnPlat && CurrPlatList[i].PlatName == m_PlatName)
             {
                 PlatDataSt plat = CurrPlatList[i];
                 if (plat.Bug + m_Bug > 0)
@@ -1111,11 +1123,10 @@ public class QuestionModel : MonoBehaviour
             reportPlayer = resultNum;
             return reportPlayer;
         }
-        // As with AddBug, a named platform means the first live platform, and only that one
-        // changes.
+        // As with AddBug, only the named live platform changes.
         for (int i = 0; i < CurrPlatList.Count; i++)//增加运营平台 Play 数值
         {
-            if (CurrPlatList[i].isOnPlat)
+            if (CurrPlatList[i].isOnPlat && CurrPlatList[i].PlatName == m_PlatName)
             {
                 PlatDataSt plat = CurrPlatList[i];
                 if (plat.Player + m_Player > 0)
@@ -1211,8 +1222,8 @@ public class QuestionModel : MonoBehaviour
             platTemp.Bills = 0;
             platTemp.Income = 0;
             platTemp.Player = 0;
-            platTemp.Bug = 0;
             tempBug -= platTemp.Bug;
+            platTemp.Bug = 0;
             platTemp.Division = 0.5f;
             platTemp.isSolveBug = false;
             platTemp.isAdvert = false;
@@ -1346,7 +1357,7 @@ public class QuestionModel : MonoBehaviour
         lastBug = currentData[2];
         lastDAU = 0;
         lastIncome = currentData[1];
-        lastRank = currentData[5];
+        lastRank = countRank(currentData[5]);
         //上限
         DauReportMax = 100000;
         incomeReportMax = 2250000;
@@ -2629,31 +2640,31 @@ public class QuestionModel : MonoBehaviour
         float bugLoss = currentData[2] * 200;
         if (currentData[5] < 500)
         {
-            changeOneData("Self", basePlayer * 1 - bugLoss * 0.3f, 0, true);
+            changeOneData("self", basePlayer * 1 - bugLoss * 0.3f, 0, true);
         }
         else if (currentData[5] < 1000)
         {
-            changeOneData("Self", basePlayer * 2 - bugLoss * 0.6f, 0, true);
+            changeOneData("self", basePlayer * 2 - bugLoss * 0.6f, 0, true);
         }
         else if (currentData[5] < 1500)
         {
-            changeOneData("Self", basePlayer * 4 - bugLoss * 1.2f, 0, true);
+            changeOneData("self", basePlayer * 4 - bugLoss * 1.2f, 0, true);
         }
         else if (currentData[5] < 2000)
         {
-            changeOneData("Self", basePlayer * 7 - bugLoss * 2.1f, 0, true);
+            changeOneData("self", basePlayer * 7 - bugLoss * 2.1f, 0, true);
         }
         else if (currentData[5] < 2500)
         {
-            changeOneData("Self", basePlayer * 12 - bugLoss * 3.6f, 0, true);
+            changeOneData("self", basePlayer * 12 - bugLoss * 3.6f, 0, true);
         }
         else if (currentData[5] < 3000)
         {
-            changeOneData("Self", basePlayer * 20 - bugLoss * 6, 0, true);
+            changeOneData("self", basePlayer * 20 - bugLoss * 6, 0, true);
         }
         else
         {
-            changeOneData("Self", basePlayer * 30 - bugLoss * 9, 0, true);
+            changeOneData("self", basePlayer * 30 - bugLoss * 9, 0, true);
         }
     }
 

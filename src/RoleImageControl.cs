@@ -127,9 +127,9 @@ public class RoleImageControl : MonoBehaviour
 
         for (int i = 0; i < Images.Length; i++)
         {
-            // Random.Range with ints excludes the upper bound, so the random pick never reaches
-            // the table maximum.
-            Images[i].Index = Random.Range(0, RoleModel.ImagesMax[i]);
+            // Random.Range with ints excludes the upper bound, hence the + 1 to reach the table
+            // maximum.
+            Images[i].Index = Random.Range(0, RoleModel.ImagesMax[i] + 1);
         }
         // The index fields are written first because ShowImage reads them back through GetValue.
         ShowUI();

@@ -108,8 +108,8 @@ public class RoleImageToolControl : MonoBehaviour
     {
         for (int i = 0; i < Images.Length; i++)
         {
-            // The exclusive upper bound means the maximum index is never picked at random.
-            Images[i].Index = Random.Range(0, ImagesMax[i]);
+            // The upper bound is exclusive, hence the + 1 to reach the maximum index.
+            Images[i].Index = Random.Range(0, ImagesMax[i] + 1);
         }
         ShowUI();
         ShowImage();

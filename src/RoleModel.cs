@@ -180,7 +180,7 @@ public class RoleModel : MonoBehaviour
         nature.Images = new ImageNature[ImageNum];
         for (int i = 0; i < ImageNum; i++)
         {
-            nature.Images[i].Index = UnityEngine.Random.Range(0, ImagesMax[i]);
+            nature.Images[i].Index = UnityEngine.Random.Range(0, ImagesMax[i] + 1);
             nature.Images[i].OffsetX = 0f;
             nature.Images[i].OffsetY = 0f;
         }

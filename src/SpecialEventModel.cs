@@ -150,13 +150,13 @@ public class SpecialEventModel : MonoBehaviour
                 }
                 bool isLimit;
                 isLimit = true;
-                if (SpecialEventBank[i].LimitStage == QuestionModel.Stage.Null)
+                if (SpecialEventBank[i].LimitStage == QuestionModel.Stage.all)
                 {
 
                 }
                 else if (SpecialEventBank[i].LimitStage == QuestionModel.Stage.Game)
                 {
-                    // Stage Game is a wildcard covering both Develop and Opera. Stage Null accepts
+                    // Stage Game is a wildcard covering both Develop and Opera. Stage all accepts
                     // every stage, and any other stage must equal the current one exactly.
                     if (QuestionModel.gameStage == QuestionModel.Stage.Develop || QuestionModel.gameStage == QuestionModel.Stage.Opera)
                     {
@@ -398,7 +398,7 @@ public class SpecialEventModel : MonoBehaviour
         }
         // Offered only when the Bug value is at least 30, so the bug-reducing reward has something
         // to reduce.
-        if (QuestionModel.currentData[(int)QuestionModel.Data.Bug] < 30)
+        if (QuestionModel.currentData[(int)QuestionModel.projectData.Bug] < 30)
         {
             result = false;
         }
@@ -436,7 +436,7 @@ public class SpecialEventModel : MonoBehaviour
     {
         bool result = false;
         // Only Operation staff can raise this event.
-        if (m_Person.profession != PersonModel.vocation.Operation)
+        if (m_Person.profession != PersonModel.vocation.Opera)
         {
             return false;
         }
@@ -491,7 +491,7 @@ public class SpecialEventModel : MonoBehaviour
             return result;
         }
         // Not offered once Morale is above 80. Exactly 80 still qualifies.
-        if (QuestionModel.currentData[(int)QuestionModel.Data.Morale] > 80)
+        if (QuestionModel.currentData[(int)QuestionModel.projectData.Morale] > 80)
         {
             result = false;
         }

@@ -165,6 +165,8 @@ public class UIManager : MonoBehaviour {
 
 	//HYKeyCheck
 	public GameObject KeyCheckUIPre;
+	//Key码检验地址（可在设置中改为本机地址）
+	public string KeyCheckLink = "http://huodong.4399.com/hykb/admincodes/codesapi.php";
 
 
 
@@ -1215,7 +1217,7 @@ public class UIManager : MonoBehaviour {
 		// Defaults to needing the key screen. Only the listed reply codes change the result, and
 		// any other reply keeps the default of true.
 		bool isNeed = true;
-		string wwwLink = "http://huodong.4399.com/hykb/admincodes/codesapi.php";
+		string wwwLink = KeyCheckLink;
 		string m_PostResult = PostManager.instance.SendCheckKeyWeb (wwwLink);
 		if (m_PostResult == "113") {
 			isNeed = false;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using FullSerializer;
-using DG.Tweening;
 using UnityEngine.UI;
 
 public class WorldEventsModel : MonoBehaviour
@@ -301,15 +299,15 @@ public class WorldEventsModel : MonoBehaviour
                 continue;
             }
             //gameStage
-            if (Event.LimitgameStage != QuestionModel.Stage.Forbidden && QuestionModel.gameStage != Event.LimitgameStage)
+            if (Event.LimitgameStage != QuestionModel.Stage.all && QuestionModel.gameStage != Event.LimitgameStage)
             {
                 meetRequest = false;
                 continue;
             }
             //scence
             GameManage.GameState currentState = GameManage.instance.GetCurrMainGameState();
-            // A scene value of 游戏停止 in the table means the event has no scene restriction.
-            if (Event.LimitScence != GameManage.GameState.游戏停止 && Event.LimitScence != currentState)
+            // A scene value of all in the table means the event has no scene restriction.
+            if (Event.LimitScence != GameManage.GameState.all && Event.LimitScence != currentState)
             {
                 meetRequest = false;
                 continue;
@@ -449,13 +447,13 @@ public class WorldEventsModel : MonoBehaviour
                 continue;
             }
             //gameStage
-            if (Event.LimitgameStage != QuestionModel.Stage.Forbidden && QuestionModel.gameStage != Event.LimitgameStage)
+            if (Event.LimitgameStage != QuestionModel.Stage.all && QuestionModel.gameStage != Event.LimitgameStage)
             {
                 meetRequest = false;
                 continue;
             }
             //scence
-            if (Event.LimitScence != GameManage.GameState.游戏停止 && Event.LimitScence != GameManage.gameState)
+            if (Event.LimitScence != GameManage.GameState.all && Event.LimitScence != GameManage.gameState)
             {
                 meetRequest = false;
                 continue;

@@ -22,12 +22,15 @@ public class initGameSetting : MonoBehaviour
     }
 
     /// <summary>
-    /// Model setup runs from a coroutine started after scaling.
+    /// Model setup runs from a coroutine started after scaling; the loading step follows one frame
+    /// later, once every Start has run.
     /// </summary>
     private IEnumerator initModel()
     {
         GameObject.Find("gameManage").GetComponent<GameManage>().initModel();
 
         yield return null;
+
+        GameObject.Find("gameManage").GetComponent<GameManage>().LoadingGame();
     }
 }
