@@ -63,6 +63,27 @@ public static class GameScene
         canvas.AddComponent<initGameSetting>();
     }
 
+    /// <summary>
+    /// The role image editor's own scene: a work card with the image layers, and for each layer
+    /// its number, offsets and step buttons.
+    /// </summary>
+    public static void BuildRoleTool()
+    {
+        GameObject canvas = EngineHost.CreateObject("Canvas", null);
+        RoleImageToolControl tool = canvas.AddComponent<RoleImageToolControl>();
+        foreach (string layer in Enum.GetNames(typeof(RoleImageToolControl.RoleImage)))
+        {
+            Img(canvas, "BackGround/WorkCard/HeadPanel/RoleImage/" + layer);
+            GameObject control = Node(canvas, layer);
+            Txt(control, "Index", "0");
+            Txt(control, "Offset/OffsetX/Text", "0");
+            Txt(control, "Offset/OffsetY/Text", "0");
+            Btn(control, "Inc", "+", () => tool.Inc(control));
+            Btn(control, "Dec", "-", () => tool.Dec(control));
+        }
+        Btn(canvas, "Random", "随机", () => tool.RandomImage());
+    }
+
     static void BuildTopPanel(GameObject gen)
     {
         GameObject top = Node(gen, "topPanel");
@@ -669,11 +690,11 @@ public static class GameScene
     }
 
     /// <summary>
-    /// A path under Canvas/Gen, or a whole path from a scene root.
+    /// A path under Canvas/Gen or Canvas, or a whole path from a scene root.
     /// </summary>
     public static GameObject Find(string m_Path)
     {
-        GameObject obj = GameObject.Find("Canvas/Gen/" + m_Path) ?? GameObject.Find(m_Path);
+        GameObject obj = GameObject.Find("Canvas/Gen/" + m_Path) ?? GameObject.Find("Canvas/" + m_Path) ?? GameObject.Find(m_Path);
         if (obj == null)
         {
             throw new ArgumentException("没有找到：" + m_Path);
@@ -744,13 +765,13 @@ public static class GameScene
     }
 
     /// <summary>
-    /// What the open screens show: each visible text, and each button in [brackets], by path under
-    /// Canvas/Gen. Objects hidden by a zero scale or a zero size are left out.
+    /// What the open screens show: each visible text and picture, and each button in [brackets], by path under
+    /// Canvas/Gen (or Canvas in the role image editor). Objects hidden by a zero scale or a zero size are left out.
     /// </summary>
     public static string Show()
     {
         StringBuilder sb = new StringBuilder();
-        GameObject gen = GameObject.Find("Canvas/Gen");
+        GameObject gen = GameObject.Find("Canvas/Gen") ?? GameObject.Find("Canvas");
         for (int i = 0; i < gen.transform.childCount; i++)
         {
             ShowNode(gen.transform.GetChild(i), "", sb);
@@ -775,6 +796,11 @@ public static class GameScene
         if (text != null && !string.IsNullOrEmpty(text.text))
         {
             sb.AppendLine("  " + path + ": " + text.text);
+        }
+        Image image = m_Node.GetComponent<Image>();
+        if (image != null && image.sprite != null && image.sprite.name != "Empty")
+        {
+            sb.AppendLine("  " + path + ": 〔" + image.sprite.name + "〕");
         }
         Toggle toggle = m_Node.GetComponent<Toggle>();
         if (toggle != null)

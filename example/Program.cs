@@ -13,6 +13,7 @@ public static class Program
   slide 路径 数值           拖动滑条
   call 物体 方法 [参数...]  调用场景按钮连着的方法，如 call gameManage ChangeToOriginState
   wait 秒数                 让时间走一会儿
+  scene roletool            换到角色形象编辑器
   help / quit";
 
     public static void Main(string[] args)
@@ -75,6 +76,13 @@ public static class Program
             case "call":
                 GameScene.Call(words[1], words[2].Split(' ')[0], words[2].Split(' ').Length > 1 ? words[2].Substring(words[2].IndexOf(' ') + 1).Split(' ') : new string[0]);
                 break;
+            case "scene":
+                EngineHost.Reset();
+                EngineHost.LogToConsole = false;
+                GameScene.BuildRoleTool();
+                GameScene.Run(1f);
+                Console.Write(GameScene.Show());
+                return;
             case "wait":
                 GameScene.Run(float.Parse(words[1]));
                 return;
