@@ -94,12 +94,11 @@ public class QuestionUIControl : MonoBehaviour {
     //销毁当前UI问答界面
     public void destroyCurrentQuestion()
     {
-        // Progress is saved before the current question leaves the queue.
-        SaveDataModel.SaveData();
-
-        // The answered question must leave the queue before playNextQuestion checks its count, or
-        // it would be shown again.
+        // The answered question must leave the queue before the save and before playNextQuestion
+        // checks its count, or it would be shown again.
         QuestionModel.instance.RemoveQuestionInPend(questionCurrent.index);
+
+        SaveDataModel.SaveData();
 
 		playNextQuestion();
 		

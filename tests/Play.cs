@@ -22,10 +22,12 @@ public abstract class Play : IDisposable
     /// <summary>
     /// A start of the program: the engine and the game's static figures as a new process has them.
     /// </summary>
-    protected void Start()
+    protected void Start(int m_Width = 720, int m_Height = 1280)
     {
         EngineHost.Reset();
         EngineHost.LogToConsole = false;
+        EngineHost.ScreenWidth = m_Width;
+        EngineHost.ScreenHeight = m_Height;
         EngineHost.PersistentDataPath = SaveDir;
         UnityEngine.Random.InitState(7);
         QuestionModel.currentData = new float[QuestionModel.dataCount];
@@ -64,6 +66,40 @@ public abstract class Play : IDisposable
     {
         GameScene.Press(m_Path);
         GameScene.Run(1f);
+    }
+
+    /// <summary>
+    /// Runs frames until the condition holds, for at most a few seconds of real time (web replies).
+    /// </summary>
+    protected static void WaitFor(Func<bool> m_Done)
+    {
+        DateTime end = DateTime.Now.AddSeconds(10);
+        while (!m_Done() && DateTime.Now < end)
+        {
+            GameScene.Run(0.1f);
+        }
+        Assert.True(m_Done(), Screen());
+    }
+
+    /// <summary>
+    /// Answers the waiting cards until the project setting screen opens: the answer whose callback
+    /// is projectStart, else the left one.
+    /// </summary>
+    protected static void ToProjectSetting()
+    {
+        PlayUntil(() => Open("ProjectSettingPanel"), 100, m_Card => m_Card.rightCallBack != "projectStart");
+    }
+
+    /// <summary>
+    /// A new company with a common game of the first scale in development, back in the boss room.
+    /// </summary>
+    protected static void NewProject(string m_GameName = "测试游戏")
+    {
+        NewCompany("测试公司");
+        ToProjectSetting();
+        GameScene.Type("ProjectSettingPanel/Gen/GameName/InputField", m_GameName);
+        Press("ProjectSettingPanel/Gen/OK");
+        CloseHelp();
     }
 
     /// <summary>
@@ -119,13 +155,18 @@ public abstract class Play : IDisposable
     /// Plays on as a player who answers every card on the left, presses the calendar when no card
     /// is waiting, reads every report, and accepts every message, until the condition holds.
     /// </summary>
-    public static System.Collections.Generic.List<string> Trace = new System.Collections.Generic.List<string>();
+    /// <summary>
+    /// The auto player keeps its project going: it launches the game and never stops it.
+    /// </summary>
+    static bool Left(QuestionModel.QuestionSt m_Card)
+    {
+        return m_Card.index != 18 && m_Card.leftCallBack != "projectOver" && m_Card.leftCallBack != "BuyByTE";
+    }
 
-    protected static void PlayUntil(Func<bool> m_Done, int m_Steps = 400)
+    protected static void PlayUntil(Func<bool> m_Done, int m_Steps = 400, Func<QuestionModel.QuestionSt, bool> m_Left = null)
     {
         for (int i = 0; i < m_Steps && !m_Done(); i++)
         {
-            Trace.Add(GameManage.instance.yearCurr + "-" + GameManage.instance.monthCurr + " " + QuestionModel.gameStage + " " + string.Join("|", GameManage.instance.GameStateList) + " " + (Open("QuestionUI") ? Text("QuestionUI/question") : ""));
             CloseHelp();
             if (Open("MessageBox"))
                 Press("MessageBox/back/Button1");
@@ -147,7 +188,7 @@ public abstract class Play : IDisposable
             else if (Open("ProjectSettingPanel"))
                 Press("ProjectSettingPanel/Gen/OK");
             else if (Open("QuestionUI"))
-                Press(QuestionModel.instance.PendingQuestionsList[0].index == 18 ? "QuestionUI/ButtonRight/Button" : "QuestionUI/ButtonLeft/Button");
+                Press((m_Left ?? Left)(QuestionModel.instance.PendingQuestionsList[0]) ? "QuestionUI/ButtonLeft/Button" : "QuestionUI/ButtonRight/Button");
             else if (Open("questions/questions"))
                 Press("questions/questions");
             else if (Open("BossUI/CalendarButton"))
