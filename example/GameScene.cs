@@ -129,7 +129,6 @@ public static class GameScene
         }
         Node(p, "Cat");
         Txt(p, "Info/CompanyName");
-        Txt(p, "Info/GameName");
         Btn(p, "Record", "战绩", () => UIManager.instance.ShowRecordUI());
         Btn(p, "Box", "收集箱", () => UIManager.instance.ShowBoxUIAll());
         Btn(p, "Rank", "公司排名", () => UIManager.instance.ShowCompanyRankUI());

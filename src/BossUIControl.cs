@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// 老板室：老板形象、摆放的装饰、猫和公司信息
+/// 老板室：老板形象、摆放的装饰、猫和公司名称
 /// </summary>
 public class BossUIControl : MonoBehaviour
 {
@@ -18,7 +18,6 @@ public class BossUIControl : MonoBehaviour
         }
         transform.Find("Cat").GetComponent<RectTransform>().localScale = BossM.isHaveCat ? Vector2.one : Vector2.zero;
         transform.Find("Info/CompanyName").GetComponent<Text>().text = QuestionModel.instance.companyName;
-        transform.Find("Info/GameName").GetComponent<Text>().text = QuestionModel.gameStage == QuestionModel.Stage.Idle ? "当前没有项目" : "《" + QuestionModel.instance.gameName + "》";
         GetComponent<Animation>().Play("bossEnterAnim");
     }
 

@@ -40,7 +40,7 @@ public class CompanyTests : Play
         Assert.Equal(QuestionModel.GameType.MOBA, QuestionModel.instance.gameType);
         Assert.Equal(QuestionModel.GameScale.lv3, QuestionModel.instance.gameScale);
         Assert.Equal(675, QuestionModel.instance.DNUStand);
-        Assert.Equal("《英雄对决》", Text("BossUI/Info/GameName"));
+        Assert.Equal("英雄对决", QuestionModel.instance.gameName);
         Assert.Equal("1 周", Text("footPanel/week"));
         Assert.Equal("游戏完成度", Text("topPanel/SchedulePanel/Text"));
         Assert.Contains("SetYMEventWithPara|Project_Start|MOBA|2", AdsManager.instance.GetPlayerActivityInstance().CallList);
