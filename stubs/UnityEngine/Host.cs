@@ -746,23 +746,31 @@ namespace UnityEngine
             if (target == null || !target.GetType().IsDefined(typeof(CompilerGeneratedAttribute), false))
                 return call;
 
-            // A lambda: copy its captured variables, pointing captured objects of the hierarchy to their copies.
-            FieldInfo[] fields = target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            bool touches = false;
-            foreach (FieldInfo f in fields)
-                if (f.GetValue(target) is Object captured && map.ContainsKey(captured))
-                    touches = true;
-            if (!touches)
-                return call;
-            object closure = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(target, null);
-            foreach (FieldInfo f in fields)
+            object closure = RemapClosure(target, map);
+            return closure == target ? call : Delegate.CreateDelegate(call.GetType(), closure, call.Method);
+        }
+
+        // A lambda's captured variables, copied with captured objects of the hierarchy pointing to
+        // their copies; the enclosing scopes that the lambda reaches are copied the same way.
+        static object RemapClosure(object target, Dictionary<Object, Object> map)
+        {
+            object closure = null;
+            foreach (FieldInfo f in target.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {
-                Object mapped;
-                if (f.GetValue(target) is Object captured && map.TryGetValue(captured, out mapped))
-                    f.SetValue(closure, mapped);
+                object value = f.GetValue(target);
+                object mapped = value;
+                Object captured = value as Object;
+                if (captured != null && map.ContainsKey(captured))
+                    mapped = map[captured];
+                else if (value != null && value.GetType().IsDefined(typeof(CompilerGeneratedAttribute), false))
+                    mapped = RemapClosure(value, map);
+                if (mapped == value)
+                    continue;
+                if (closure == null)
+                    closure = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, null);
+                f.SetValue(closure, mapped);
             }
-            return Delegate.CreateDelegate(call.GetType(), closure, call.Method);
+            return closure ?? target;
         }
     }
 }
