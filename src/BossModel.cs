@@ -65,8 +65,8 @@ public class BossModel : MonoBehaviour
     //角色收集
     public List<string> RoleNameList = new List<string>();
 
-    //装饰品
-    public static int ItemPlaceCount = 36;
+    //装饰品：老板室 item0~item5，员工室书架 item6~item36
+    public static int ItemPlaceCount = 37;
     public int ItemPlaceInBossRoomCount = 6;
     public int[] ItemImageList = new int[ItemPlaceCount];
     public List<string> ColList = new List<string>();

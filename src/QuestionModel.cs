@@ -1288,8 +1288,12 @@ public class QuestionModel : MonoBehaviour
         GameProfit = 0;
         LongProfit = 0;
         GameWeek = 1;
-        // Types with an empty case keep whatever factors were last set, either the field defaults
-        // or those of an earlier project. Only the listed types reset them.
+        // Types with an empty case use the field defaults; the listed types set their own.
+        SchedulePara = 1;
+        DAUPara = 1;
+        IncomePara = 1;
+        DNUStand = 1500;
+        ARPUStand = 0.15f;
         switch (gameType)
         {
             case GameType.common:
@@ -1486,6 +1490,17 @@ public class QuestionModel : MonoBehaviour
         if (currentData[0] > dauMax)
         {
             dauMax = currentData[0];
+        }
+        // 留存：上周玩家留下的比例；DNU：本周新增的玩家。人数变化时更新
+        if (currentData[0] != oldDAU)
+        {
+            remainNum = oldDAU > 0 ? (currentData[0] < oldDAU ? currentData[0] : oldDAU) / oldDAU : 0;
+            DUNNum = currentData[0] > oldDAU ? currentData[0] - oldDAU : 0;
+        }
+        // ARPU：每个活跃玩家的收入。有收入时更新
+        if (result[1] > 0 && currentData[0] > 0)
+        {
+            ARPUNum = result[1] / currentData[0];
         }
         if (currentData[5] > rankMax)
         {

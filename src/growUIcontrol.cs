@@ -92,8 +92,8 @@ public class growUIcontrol : MonoBehaviour
         {
             ShowLevelUp(i, false);
         }
-        SetGoal();
         SetGoldCoin();
+        SetGoal();
         GetComponent<Animation>().Play("commonUIEnterAnim");
 
         if (SoundContrl.instance.GetSoundState())
@@ -130,7 +130,8 @@ public class growUIcontrol : MonoBehaviour
         Debug.Log("Income: " + questionM.incomeSum + "   ,   exp:  " + (GoalExp[1] - BossExp[1]).ToString() + "   ,  GoalExp:  " + GoalExp[1] + "  ，  Level:  " + BossLevel[1] + "   ,  Num: " + BossCapa[1]);
         Debug.Log("CapaSum: " + questionM.CapaSum + "   ,   exp:  " + (GoalExp[2] - BossExp[2]).ToString() + "   ,  GoalExp:  " + GoalExp[2] + "  ，  Level:  " + BossLevel[2] + "   ,  Num: " + BossCapa[2]);
         Debug.Log("Week: " + GameObject.Find("gameManage").GetComponent<GameManage>().weekCurr + "   ,   exp:  " + (GoalExp[3] - BossExp[3]).ToString() + "   ,  GoalExp:  " + GoalExp[3] + "  ，  Level:  " + BossLevel[3] + "   ,  Num: " + BossCapa[3]);
-        // Saves right after the goal is computed, before the animation plays.
+        // Saves right after the goal is computed, before the animation plays; SetGoldCoin has
+        // already added the project's coins, so the save holds them.
         SaveDataModel.SaveData();
 
         for (int i = 0; i < BossModel.BossCapaCount; i++)

@@ -57,6 +57,13 @@ public class CollectionTests : Play
         Press("ItemImageSettingPanel/back/Discharge");
         Assert.Equal(-1, BossModel.instance.ItemImageList[8]);
         Assert.Equal("Empty", GameScene.Find("EmployeeUI/Mask/EmployeeUIPanel/Bookshelf/Item/item8").GetComponent<Image>().sprite.name);
+
+        // The shelf's last slot is a place like the others.
+        Press("EmployeeUI/Mask/EmployeeUIPanel/Bookshelf/Item/item36");
+        Press("ItemImageSettingPanel/back/mask/Panel/Item1");
+        Assert.Equal(1, BossModel.instance.ItemImageList[36]);
+        Assert.Equal("ItemImage1", GameScene.Find("EmployeeUI/Mask/EmployeeUIPanel/Bookshelf/Item/item36").GetComponent<Image>().sprite.name);
+        Assert.False(Open("ItemImageSettingPanel"));
     }
 
     [Fact]

@@ -1,8 +1,8 @@
 using Xunit;
 
 /// <summary>
-/// The rules the jobs rest on: the screen-state stack, the report's ranks, platform figures and
-/// what carries from one project to the next.
+/// The rules the jobs rest on: the screen-state stack, the report's ranks, platform and game data
+/// figures, what carries from one project to the next, and the coins the grow screen saves.
 /// </summary>
 public class RuleTests : Play
 {
@@ -57,6 +57,61 @@ public class RuleTests : Play
         Assert.Equal(20, QuestionModel.instance.GetCurrPlatData("hardcore").Bug);
         Assert.Equal(1000, QuestionModel.instance.GetCurrPlatData("hardcore").Player);
         Assert.Equal(1000, QuestionModel.currentData[0]);
+    }
+
+    [Fact]
+    public void GameDataShowsTheShareOfPlayersKeptIncomePerPlayerAndNewPlayers()
+    {
+        NewProject();
+        QuestionModel.gameStage = QuestionModel.Stage.Opera;
+        QuestionModel.instance.changeOneData("self", 1000, (int)QuestionModel.projectData.DAU, false);
+        float[] result = new float[QuestionModel.dataCount];
+        result[0] = 500;
+        result[1] = 300;
+        QuestionModel.instance.changeAllData("self", result, false);
+        Press("BossUI/GameData");
+        Assert.Equal("100.0%", Text("gamedata/Panel/remain/num"));
+        Assert.Equal("0.20", Text("gamedata/Panel/ARPU/num"));
+        Assert.Equal("500", Text("gamedata/Panel/DNU/num"));
+        Press("gamedata/Close");
+
+        QuestionModel.instance.changeOneData("self", -300, (int)QuestionModel.projectData.DAU, false);
+        Press("BossUI/GameData");
+        Assert.Equal("80.0%", Text("gamedata/Panel/remain/num"));
+        Assert.Equal("0.20", Text("gamedata/Panel/ARPU/num"));
+        Assert.Equal("0", Text("gamedata/Panel/DNU/num"));
+    }
+
+    [Fact]
+    public void EachProjectStartsFromItsOwnTypesFactors()
+    {
+        NewCompany("测试公司");
+        ToProjectSetting();
+        GameScene.Toggle("ProjectSettingPanel/Gen/GameType/Panel/Inde", true);
+        Press("ProjectSettingPanel/Gen/OK");
+        Assert.Equal(540, QuestionModel.instance.DNUStand);
+        CloseHelp();
+        QuestionModel.instance.callback("projectOver", new float[QuestionModel.dataCount], "Null", "Null", 0, 0, 0, 0, 0);
+        GameScene.Run(0.1f);
+        Assert.True(Open("MessageBox"));
+        ToProjectSetting();
+        GameScene.Toggle("ProjectSettingPanel/Gen/GameType/Panel/common", true);
+        Press("ProjectSettingPanel/Gen/OK");
+        QuestionModel questionM = QuestionModel.instance;
+        Assert.Equal(new[] { 1, 1, 1, 1500, 0.15f }, new[] { questionM.SchedulePara, questionM.DAUPara, questionM.IncomePara, questionM.DNUStand, questionM.ARPUStand });
+    }
+
+    [Fact]
+    public void GrowScreenSavesTheCoinsItGives()
+    {
+        NewProject();
+        GameManage.instance.weekCurr = 40;
+        UIManager.instance.ShowGrowUI();
+        Assert.Equal(10, BossModel.instance.GoldCoin);
+        Start();
+        ToOrigin();
+        Press("OriginPanel/back/Continue");
+        Assert.Equal(10, BossModel.instance.GoldCoin);
     }
 
     [Fact]
