@@ -912,9 +912,11 @@ public class GameManage : MonoBehaviour
     /// </summary>
     public void RandChangeCompanyAss()
     {
-        for (int i = 0; i < CompanyAssestsList.Count; i++)
+        // AddCompanyAssest re-sorts the list, so the walk goes over a copy taken before any move.
+        List<CompanyAssests> companys = new List<CompanyAssests>(CompanyAssestsList);
+        for (int i = 0; i < companys.Count; i++)
         {
-            if (CompanyAssestsList[i].CompanyName != QuestionModel.instance.companyName)
+            if (companys[i].CompanyName != QuestionModel.instance.companyName)
             {
                 // The int overload returns 1..99, so an event fires on 1 or 2, about 2%.
                 float randModelAss = UnityEngine.Random.Range(1, 100);
@@ -924,11 +926,11 @@ public class GameManage : MonoBehaviour
                     RandEventSt randEv = GetRandCompanyEvent();
                     // AssRatio is a percentage of the current assets. Gains are capped at 1e8;
                     // losses are not capped here.
-                    float RandAssest = CompanyAssestsList[i].Assests * randEv.AssRatio / 100f;
+                    float RandAssest = companys[i].Assests * randEv.AssRatio / 100f;
                     RandAssest = RandAssest > 1E8f ? 1e8f : RandAssest;
 
-                    AddCompanyAssest(CompanyAssestsList[i].CompanyName, RandAssest);
-                    AddRandEventNews(CompanyAssestsList[i].CompanyName, randEv.EventText);
+                    AddCompanyAssest(companys[i].CompanyName, RandAssest);
+                    AddRandEventNews(companys[i].CompanyName, randEv.EventText);
                     if (randEv.callback != "Null")
                         Invoke(randEv.callback, 0);
                 }
@@ -936,9 +938,9 @@ public class GameManage : MonoBehaviour
                 {
                     // Otherwise assets drift by between -1.2% and +1.5%.
                     float RandNum = UnityEngine.Random.Range(-1.2f, 1.5f);
-                    float RandAssest = CompanyAssestsList[i].Assests * RandNum / 100f;
+                    float RandAssest = companys[i].Assests * RandNum / 100f;
                     RandAssest = RandAssest > 1E8f ? 1e8f : RandAssest;
-                    AddCompanyAssest(CompanyAssestsList[i].CompanyName, RandAssest);
+                    AddCompanyAssest(companys[i].CompanyName, RandAssest);
                 }
 
             }

@@ -11,13 +11,24 @@ public class EventTests : Play
     {
         NewProject();
         GameManage gameM = GameManage.instance;
-        float own = gameM.CompanyAssestsList.Find(a => a.CompanyName == "测试公司").Assests;
-        float[] before = gameM.CompanyAssestsList.Select(a => a.Assests).ToArray();
+        // Rivals level with each other: one that drops falls past the next ones in the list.
+        for (int i = 0; i < gameM.CompanyAssestsList.Count; i++)
+        {
+            GameManage.CompanyAssests company = gameM.CompanyAssestsList[i];
+            company.Assests = company.CompanyName == "测试公司" ? company.Assests : 1e7f;
+            gameM.CompanyAssestsList[i] = company;
+        }
+        var before = gameM.CompanyAssestsList.ToDictionary(a => a.CompanyName, a => a.Assests);
         gameM.weekForReport = gameM.reportUnit;
         gameM.weekAdd(1);
         Assert.True(Open("newReportPanel"));
-        Assert.NotEqual(before, gameM.CompanyAssestsList.Select(a => a.Assests).ToArray());
-        Assert.Equal(own, gameM.CompanyAssestsList.Find(a => a.CompanyName == "测试公司").Assests);
+        Assert.Equal(before["测试公司"], gameM.CompanyAssestsList.Find(a => a.CompanyName == "测试公司").Assests);
+        // Each rival moves once: by a drift of -1.2% to +1.5%, or by an event that makes news.
+        foreach (GameManage.CompanyAssests rival in gameM.CompanyAssestsList.Where(a => a.CompanyName != "测试公司"))
+        {
+            float move = rival.Assests / before[rival.CompanyName] - 1;
+            Assert.True(move != 0 && (move >= -0.0121f && move <= 0.0151f || gameM.NewsTextList.Exists(a => a.StartsWith(rival.CompanyName))), rival.CompanyName + " " + move);
+        }
         for (int i = 1; i < gameM.CompanyAssestsList.Count; i++)
         {
             Assert.True(gameM.CompanyAssestsList[i - 1].Assests >= gameM.CompanyAssestsList[i].Assests);
@@ -52,8 +63,8 @@ public class EventTests : Play
         NewCompany("测试公司");
         PersonModel.PersonSt su = PersonModel.instance.GetPersonByIndex(1);
         int[] events = WorldEventsModel.instance.LookUpWorldEvents(su).Select(a => a.index).OrderBy(a => a).ToArray();
-        // 10113 needs favor 60 and a year of world time; 10102 hires once.
-        Assert.Equal(new[] { 10101, 10102 }, events);
+        // 10113 needs favor 60 and a year of world time; 10102 hires once; 10001 is her milk tea.
+        Assert.Equal(new[] { 10001, 10101, 10102 }, events);
         su.Data[2] = 70;
         GameManage.instance.yearCurr += 1;
         Assert.Contains(10113, WorldEventsModel.instance.LookUpWorldEvents(su).Select(a => a.index));
