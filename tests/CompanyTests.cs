@@ -67,7 +67,7 @@ public class CompanyTests : Play
     }
 
     [Fact]
-    public void AnsweringACardChangesTheFiguresAdvancesAWeekAndSaves()
+    public void AnsweringACardChangesTheFiguresSavesAndOnlyAWeeksWorkAdvancesAWeek()
     {
         NewCompany("测试公司");
         QuestionModel.QuestionSt card = QuestionModel.instance.PendingQuestionsList[0];
@@ -75,12 +75,20 @@ public class CompanyTests : Play
         float worldTime = GameManage.instance.WorldTime;
         File.Delete(SaveDataModel.GetSavePath());
 
+        Assert.Equal("再调研一周", card.rightAnswer);
         Assert.Equal(card.question, AnswerCard(false));
         Assert.Equal(morale + card.rightResult[3], QuestionModel.currentData[3]);
-        Assert.Equal(worldTime + card.addWeek, GameManage.instance.WorldTime);
+        Assert.Equal(worldTime + 1, GameManage.instance.WorldTime);
         Assert.DoesNotContain(QuestionModel.instance.PendingQuestionsList, a => a.index == card.index);
         Assert.True(QuestionModel.instance.isTiggerQuestion(new QuestionModel.tiggerType { index = card.index * 2 + 1, week = -1 }));
         Assert.True(File.Exists(SaveDataModel.GetSavePath()));
+
+        // A card whose answers take no week leaves the date, and with no card left the calendar comes.
+        Assert.Equal("全员涨薪10%", QuestionModel.instance.PendingQuestionsList[0].leftAnswer);
+        Press("QuestionUI/ButtonLeft/Button");
+        Assert.Equal(worldTime + 1, GameManage.instance.WorldTime);
+        Assert.Empty(QuestionModel.instance.PendingQuestionsList);
+        Assert.True(Open("BossUI/CalendarButton"));
     }
 
     [Fact]
