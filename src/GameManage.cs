@@ -136,7 +136,9 @@ public class GameManage : MonoBehaviour
         QuestionModel.instance.LastSelfData = new QuestionModel.SelfSaveData();
         QuestionModel.instance.initCompanyData();
         RefCompanyList();
-        QuestionModel.instance.ClearPendingQuestionsList(QuestionModel.EventType.WorldEvent);
+        //新公司的最佳排名是起始资产的名次（从0计数）
+        QuestionModel.instance.CompanyRankMax = CompanyAssestsList.FindAll(a => a.Assests > QuestionModel.instance.CompanyAssets).Count;
+        QuestionModel.instance.PendingQuestionsList.Clear();
         QuestionModel.instance.LastProjectTigger.Clear();
         QuestionModel.gameStage = QuestionModel.Stage.Idle;
         // The stage is set to Idle before the first question is raised.
@@ -532,7 +534,9 @@ public class GameManage : MonoBehaviour
     public void restartGame()
     {
         initProjectData();
+        RecoverCurrUI("");
         uiManager.changeUIToBoss();
+        AddGameState(GameState.Boss);
         GameObject t_overObj = GameObject.Find("Canvas/Gen/gameOverUI");
         Destroy(t_overObj);
 

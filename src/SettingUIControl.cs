@@ -11,6 +11,11 @@ public class SettingUIControl : MonoBehaviour
         GameManage.instance.AddGameState(GameManage.GameState.LvOne);
         transform.Find("back/Music").GetComponent<Toggle>().isOn = GameManage.instance.isPlayMusic;
         transform.Find("back/Sound").GetComponent<Toggle>().isOn = GameManage.instance.isPlaySound;
+        //重新开始项目和回到标题只在游戏进行中提供，重新开始项目还要有项目在做
+        GameManage.GameState mainState = GameManage.instance.GetCurrMainGameState();
+        bool isPlaying = mainState == GameManage.GameState.Boss || mainState == GameManage.GameState.Park || mainState == GameManage.GameState.Employee || mainState == GameManage.GameState.Question;
+        transform.Find("back/Restart").GetComponent<RectTransform>().localScale = isPlaying && QuestionModel.gameStage != QuestionModel.Stage.Idle ? Vector2.one : Vector2.zero;
+        transform.Find("back/Origin").GetComponent<RectTransform>().localScale = isPlaying ? Vector2.one : Vector2.zero;
         GetComponent<Animation>().Play("UIEnterAnim");
     }
 

@@ -997,6 +997,9 @@ public class UIManager : MonoBehaviour {
 		if (GameObject.FindGameObjectWithTag ("PersonDialog")) {
 			GameObject.Destroy (GameObject.FindGameObjectWithTag ("PersonDialog"));
 		}
+		if (ProjectSettingUI) {
+			GameObject.Destroy (ProjectSettingUI);
+		}
 		OriginUI.GetComponent<OriginUIControl>().enterAnim();
 		PlayUIEnterAudio ();
 	}

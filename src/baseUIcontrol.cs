@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 帮助面板：关闭时记录为已显示，之后不再弹出
+/// 帮助面板：打开时记录为已显示，之后不再弹出
 /// </summary>
 public class baseUIcontrol : MonoBehaviour
 {
@@ -10,6 +10,7 @@ public class baseUIcontrol : MonoBehaviour
     public void initUI(UIManager.HelpRecordEnum m_HelpRecord)
     {
         HelpRecord = m_HelpRecord;
+        UIManager.instance.SetHelpRecord(HelpRecord);
         GameManage.instance.AddGameState(GameManage.GameState.LvOne);
         GetComponent<Animation>().Play("UIEnterAnim");
     }
@@ -17,7 +18,6 @@ public class baseUIcontrol : MonoBehaviour
     public void OutAnim()
     {
         UIManager.instance.PlayOnButtonAudio();
-        UIManager.instance.SetHelpRecord(HelpRecord);
         GetComponent<Animation>().Play("UIOutAnim");
     }
 

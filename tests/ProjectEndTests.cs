@@ -61,6 +61,9 @@ public class ProjectEndTests : Play
     public void NewRecordBadgeShowsOnlyWhenTheRankBeatsTheBest()
     {
         NewProject();
+        Press("BossUI/Rank");
+        string place = Text("CompanyRankPanel/back/RankPanel/mask/RankPanel/CompayPanel11/RankNum");
+        Press("CompanyRankPanel/back/Close");
         QuestionModel.instance.changeOneData("self", 100, (int)QuestionModel.projectData.ranking, false);
         BossModel.instance.HisMaxRank = 1;
         UIManager.instance.ShowGameOverUI(null, false);
@@ -72,6 +75,10 @@ public class ProjectEndTests : Play
         UIManager.instance.ShowGameOverUI(null, false);
         GameScene.Run(1f);
         Assert.Contains("  gameOverUI/blackPanel/gameOver/Rank/NewRecord: 新纪录", Screen());
+
+        // The company never passed its starting assets: its best place on record is its own.
+        Press("BossUI/Record");
+        Assert.Equal(place, Text("RecordPanel/back/Panel/mask/Panel/RecordTitle/RecordNum1/num"));
     }
 
     [Fact]
@@ -100,6 +107,11 @@ public class ProjectEndTests : Play
         Press("MessageBox/back/Button1");
         Assert.Equal("十五年公司", Text("OverUI/back/CompanyName"));
         Assert.Equal("2018年 - 2018年", Text("OverUI/back/Time"));
+        // The last card was 马上立项！: its project setting goes with the run.
+        Assert.True(Open("ProjectSettingPanel"));
+        Press("OverUI/back/Back");
+        Assert.True(Open("OriginPanel"));
+        Assert.False(Open("ProjectSettingPanel"));
 
         // Both run-long events take priority over the rank.
         QuestionModel.instance.AddEventToGameTigger(10113, 1);

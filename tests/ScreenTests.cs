@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -40,6 +41,11 @@ public class ScreenTests : Play
     [Fact]
     public void SettingsTurnSoundOffRestartTheProjectAndGoBack()
     {
+        // Behind the key screen no run is played: neither restart nor back to the title.
+        Press("topPanel/Setting");
+        Assert.DoesNotContain("[SettingPanel/back/Restart]", Screen());
+        Assert.DoesNotContain("[SettingPanel/back/Origin]", Screen());
+        Press("SettingPanel/back/Close");
         NewProject();
         Press("topPanel/Setting");
         Assert.Contains("  SettingPanel/back/Music: 开", Screen());
@@ -55,11 +61,21 @@ public class ScreenTests : Play
         Assert.Equal(played, sound.PlayedOneShots.Count);
         Assert.Equal(QuestionModel.Stage.Idle, QuestionModel.gameStage);
         Assert.False(Open("SettingPanel"));
+        // The boss room is built again in place of the open one: one name, one marker a card.
+        string screen = Screen();
+        Assert.Single(Regex.Matches(screen, "BossUI/Info/CompanyName: "));
+        Assert.Equal(QuestionModel.instance.PendingQuestionsList.Count, Regex.Matches(screen, @"\[questions/questions\]").Count);
+        Assert.Equal(GameManage.GameState.Boss, GameManage.gameState);
 
+        // With no project under way, only back to the title; on the first screen, neither.
         Press("topPanel/Setting");
+        Assert.DoesNotContain("[SettingPanel/back/Restart]", Screen());
         Press("SettingPanel/back/Origin");
         Assert.True(Open("OriginPanel"));
         Assert.Contains("[OriginPanel/back/Continue]", Screen());
+        Press("OriginPanel/back/Setting");
+        Assert.DoesNotContain("[SettingPanel/back/Restart]", Screen());
+        Assert.DoesNotContain("[SettingPanel/back/Origin]", Screen());
     }
 
     [Fact]
@@ -76,10 +92,8 @@ public class ScreenTests : Play
         Press("helpPanel/back/Close");
         Assert.True(UIManager.instance.GetHelpRecord(UIManager.HelpRecordEnum.Question));
         PlayUntil(() => Open("CalendarHelpPanel"), 20);
-        while (Open("CalendarHelpPanel"))
-        {
-            Press("CalendarHelpPanel/back/Close");
-        }
+        Press("CalendarHelpPanel/back/Close");
+        Assert.False(Open("CalendarHelpPanel"));
 
         // Leaving the boss room and coming back shows no help again.
         Press("ScenceButton/Button1");

@@ -55,6 +55,10 @@ public class StartTests : Play
         Press("beginUI/back/Close");
         Assert.True(UIManager.instance.GetHelpRecord(UIManager.HelpRecordEnum.beignUI));
         Press("CompanyNameSettingPanel/back/OK");
+        CloseHelp();
+        ToProjectSetting();
+        Press("ProjectSettingPanel/Gen/OK");
+        PlayUntil(() => QuestionModel.instance.PendingQuestionsList.Exists(a => a.stageLimit == QuestionModel.Stage.Develop), 20);
 
         Start();
         ToOrigin();
@@ -65,6 +69,14 @@ public class StartTests : Play
         Press("OriginPanel/back/Continue");
         Assert.True(Open("BossUI"));
         Assert.False(Open("OriginPanel"));
+
+        // A new game over the saved run keeps none of its project's cards.
+        Assert.Contains(QuestionModel.instance.PendingQuestionsList, a => a.stageLimit == QuestionModel.Stage.Develop);
+        ToOrigin();
+        Press("OriginPanel/back/NewGame");
+        Press("ChoiceBox/back/Button1");
+        Assert.True(Open("CompanyNameSettingPanel"));
+        Assert.All(QuestionModel.instance.PendingQuestionsList, a => Assert.Equal(QuestionModel.Stage.Idle, a.stageLimit));
     }
 
     [Fact]
