@@ -69,19 +69,37 @@ public static class GameScene
     /// </summary>
     public static void BuildRoleTool()
     {
-        GameObject canvas = EngineHost.CreateObject("Canvas", null);
-        RoleImageToolControl tool = canvas.AddComponent<RoleImageToolControl>();
+        RoleImageToolControl tool = EngineHost.CreateObject("Canvas", null).AddComponent<RoleImageToolControl>();
+        RoleEditor(tool.gameObject, tool.Inc, tool.Dec, tool.RandomImage);
+    }
+
+    /// <summary>
+    /// The same editor run by the game's RoleImageControl (button sounds, RoleModel.ImagesMax), beside the
+    /// uiManager, soundContrl and gameManage objects that it looks up. Their Start needs the game's scene,
+    /// so they stay disabled; Awake still sets their instance.
+    /// </summary>
+    public static void BuildRoleImage()
+    {
+        BuildSound();
+        EngineHost.CreateObject("gameManage", null, false).AddComponent<GameManage>().enabled = false;
+        EngineHost.CreateObject("uiManager", null, false).AddComponent<UIManager>().enabled = false;
+        RoleImageControl role = EngineHost.CreateObject("Canvas", null).AddComponent<RoleImageControl>();
+        RoleEditor(role.gameObject, role.Inc, role.Dec, role.RandomImage);
+    }
+
+    static void RoleEditor(GameObject m_Canvas, Action<GameObject> m_Inc, Action<GameObject> m_Dec, UnityAction m_Random)
+    {
         foreach (string layer in Enum.GetNames(typeof(RoleImageToolControl.RoleImage)))
         {
-            Img(canvas, "BackGround/WorkCard/HeadPanel/RoleImage/" + layer);
-            GameObject control = Node(canvas, layer);
+            Img(m_Canvas, "BackGround/WorkCard/HeadPanel/RoleImage/" + layer);
+            GameObject control = Node(m_Canvas, layer);
             Txt(control, "Index", "0");
-            Txt(control, "Offset/OffsetX/Text", "0");
-            Txt(control, "Offset/OffsetY/Text", "0");
-            Btn(control, "Inc", "+", () => tool.Inc(control));
-            Btn(control, "Dec", "-", () => tool.Dec(control));
+            Field(control, "Offset/OffsetX").text = "0";
+            Field(control, "Offset/OffsetY").text = "0";
+            Btn(control, "Inc", "+", () => m_Inc(control));
+            Btn(control, "Dec", "-", () => m_Dec(control));
         }
-        Btn(canvas, "Random", "随机", () => tool.RandomImage());
+        Btn(m_Canvas, "Random", "随机", m_Random);
     }
 
     static void BuildTopPanel(GameObject gen)
@@ -91,7 +109,7 @@ public static class GameScene
         {
             GameObject panel = Node(top, type + "Panel");
             Node(panel, type + "Affect");
-            Txt(panel, type + "Txt").gameObject.AddComponent<Animation>();
+            Txt(panel, type + "Txt", type == "dau" ? "0" : "").gameObject.AddComponent<Animation>();
             Node(panel, type + "/mask_u");
             Node(panel, type + "/mask_m");
             Txt(panel, "Help/Text");
@@ -152,6 +170,7 @@ public static class GameScene
         Role(seat, "Role/role");
         employee.SteatPre = seat;
         employee.AddSteatPre = seat;
+        Btn(p, "Mask/EmployeeUIPanel/AddSteat", "加座位", () => employee.OnAddSteat());
         uiM.EmployeeUIPre = p;
 
         // 园区
@@ -208,6 +227,9 @@ public static class GameScene
         Node(p, "commentPanel/mask/comPanel");
         Txt(p, "Button/Text");
         Btn(p, "Button/Button", null, null);
+        Txt(p, "Help/Text", "收入、玩家、排名和问题与上期相比的变化");
+        UI<Animation>(p, "Help").AddClip(new AnimationClip() { name = "ReportHelpAnim" }, "ReportHelpAnim");
+        Btn(p, "HelpButton", "?", () => report.OnHelpButton(report.gameObject));
         GameObject informa = Prefab("informaBack", null);
         Txt(informa, "roleName");
         Role(informa, "roleUI/mask/role");
@@ -329,7 +351,7 @@ public static class GameScene
         }
         Txt(p, "Gen/GoldCoin/Num");
         Img(p, "Gen/GoldCoin/Reward/Image");
-        Btn(p, "Gen/GoldCoin/Reward", "看视频领金币", () => grow.AddGoldCoin());
+        Btn(p, "Gen/GoldCoin/Reward", "看视频领金币", () => AdsManager.instance.showRewardVideo(AdsManager.instance.getVideoCodeId(AdsManager.VideoSceneName.GrowGold), code => grow.AddGoldCoin()));
         UI<AudioSource>(p, "Gen/Panel");
         Btn(p, "Gen/OK", "继续", () => grow.outAnim());
         uiM.GrowUIPre = p;
@@ -462,7 +484,7 @@ public static class GameScene
         Wire(Field(p, "back/CompanyName/InputField"), () => companyName.ChangeSensiTxt());
         Txt(p, "back/txt2/txt");
         Img(p, "back/txt2/Reward/Image");
-        Btn(p, "back/txt2/Reward", "看视频增加资金", () => companyName.AddCompanyAss());
+        Btn(p, "back/txt2/Reward", "看视频增加资金", () => AdsManager.instance.showRewardVideo(AdsManager.instance.getVideoCodeId(AdsManager.VideoSceneName.CompanyName), code => companyName.AddCompanyAss()));
         Btn(p, "back/OK", "开业", () => companyName.OutAnim());
         uiM.CompanyNameUIPre = p;
 
@@ -499,7 +521,7 @@ public static class GameScene
         uiM.OverUIPre = p;
 
         // 日历
-        p = Prefab("CalendarAnim", null, "CalendarAnim:DestroyThis");
+        p = Prefab("CalendarAnim", null, "CalendarAnim:DestroyThis:2");
         p.AddComponent<CalendarUIControl>();
         Txt(p, "Date/Old");
         Txt(p, "Date/New");
@@ -586,7 +608,7 @@ public static class GameScene
 
     /// <summary>
     /// A prefab with its tag, an Animation and its clips: "clip" or "clip:method" for a clip whose
-    /// end event calls the method.
+    /// end event calls the method, "clip:method:seconds" for a clip longer than 0.3 s.
     /// </summary>
     static GameObject Prefab(string m_Name, string m_Tag, params string[] m_Clips)
     {
@@ -600,10 +622,10 @@ public static class GameScene
         foreach (string item in m_Clips)
         {
             string[] parts = item.Split(':');
-            AnimationClip clip = new AnimationClip() { name = parts[0], length = 0.3f };
+            AnimationClip clip = new AnimationClip() { name = parts[0], length = parts.Length > 2 ? float.Parse(parts[2]) : 0.3f };
             if (parts.Length > 1)
             {
-                clip.AddEvent(new AnimationEvent() { functionName = parts[1], time = 0.3f });
+                clip.AddEvent(new AnimationEvent() { functionName = parts[1], time = clip.length });
             }
             anim.AddClip(clip, parts[0]);
         }
@@ -689,11 +711,23 @@ public static class GameScene
     }
 
     /// <summary>
-    /// A path under Canvas/Gen or Canvas, or a whole path from a scene root.
+    /// A path under Canvas/Gen or Canvas, or a whole path from a scene root. "名字#n" is the n-th of the
+    /// same-named siblings, as Show prints them (e.g. .../EmployeePanel/Steat#2/Role).
     /// </summary>
     public static GameObject Find(string m_Path)
     {
-        GameObject obj = GameObject.Find("Canvas/Gen/" + m_Path) ?? GameObject.Find("Canvas/" + m_Path) ?? GameObject.Find(m_Path);
+        string[] parts = m_Path.Split('#');
+        GameObject obj = GameObject.Find("Canvas/Gen/" + parts[0]) ?? GameObject.Find("Canvas/" + parts[0]) ?? GameObject.Find(parts[0]);
+        for (int i = 1; i < parts.Length && obj != null; i++)
+        {
+            string[] rest = parts[i].Split(new[] { '/' }, 2);
+            obj = Sibling(obj.transform, int.Parse(rest[0]));
+            if (obj != null && rest.Length > 1)
+            {
+                Transform child = obj.transform.Find(rest[1]);
+                obj = child == null ? null : child.gameObject;
+            }
+        }
         if (obj == null)
         {
             throw new ArgumentException("没有找到：" + m_Path);
@@ -701,10 +735,30 @@ public static class GameScene
         return obj;
     }
 
+    static GameObject Sibling(Transform m_Node, int m_Nth)
+    {
+        for (int i = 0; i < m_Node.parent.childCount; i++)
+        {
+            if (m_Node.parent.GetChild(i).name == m_Node.name && --m_Nth == 0)
+            {
+                return m_Node.parent.GetChild(i).gameObject;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Presses a button that a player can see: not one that Show leaves out, nor one under such an object.
+    /// </summary>
     public static void Press(string m_Path)
     {
         Button button = Find(m_Path).GetComponent<Button>();
-        if (button == null || !button.interactable)
+        bool hidden = false;
+        for (Transform t = button == null ? null : button.transform; t != null && t.parent != null; t = t.parent)
+        {
+            hidden |= Hidden(t);
+        }
+        if (button == null || !button.interactable || hidden)
         {
             throw new ArgumentException("不能点击：" + m_Path);
         }
@@ -765,7 +819,8 @@ public static class GameScene
 
     /// <summary>
     /// What the open screens show: each visible text and picture, and each button in [brackets], by path under
-    /// Canvas/Gen (or Canvas in the role image editor). Objects hidden by a zero scale or a zero size are left out.
+    /// Canvas/Gen (or Canvas in the role image editor), the n-th of same-named siblings as "名字#n". Hidden objects
+    /// are left out.
     /// </summary>
     public static string Show()
     {
@@ -778,14 +833,31 @@ public static class GameScene
         return sb.ToString();
     }
 
-    static void ShowNode(Transform m_Node, string m_Parent, StringBuilder sb)
+    /// <summary>
+    /// Inactive, scaled or sized to zero, or a scene button that UIManager.HideScenceButton hides (Animator
+    /// "State" 0, also its state before the first ShowScenceButton).
+    /// </summary>
+    static bool Hidden(Transform m_Node)
     {
         RectTransform rect = m_Node.GetComponent<RectTransform>();
-        if (!m_Node.gameObject.activeSelf || m_Node.localScale.x == 0 || m_Node.localScale.y == 0 || (rect != null && rect.sizeDelta.x == 0 && rect.sizeDelta.y == 0))
+        return !m_Node.gameObject.activeSelf || m_Node.localScale.x == 0 || m_Node.localScale.y == 0 || (rect != null && rect.sizeDelta.x == 0 && rect.sizeDelta.y == 0)
+            || (m_Node.parent.name == "ScenceButton" && m_Node.GetComponent<Animator>().GetInteger("State") == 0);
+    }
+
+    static void ShowNode(Transform m_Node, string m_Parent, StringBuilder sb)
+    {
+        if (Hidden(m_Node))
         {
             return;
         }
-        string path = m_Parent + m_Node.name;
+        int nth = 0;
+        int count = 0;
+        for (int i = 0; i < m_Node.parent.childCount; i++)
+        {
+            count += m_Node.parent.GetChild(i).name == m_Node.name ? 1 : 0;
+            nth = m_Node.parent.GetChild(i) == m_Node ? count : nth;
+        }
+        string path = m_Parent + m_Node.name + (count > 1 ? "#" + nth : "");
         Button button = m_Node.GetComponent<Button>();
         if (button != null && button.interactable)
         {

@@ -7,13 +7,15 @@ public static class Program
 {
     const string Help = @"命令：
   show                      显示当前界面的文字和按钮
-  press 路径                点击按钮（路径在 Canvas/Gen 下，如 OriginPanel/back/NewGame）
+  press 路径                点击按钮（路径在 Canvas/Gen 下，如 OriginPanel/back/NewGame；
+                            同名的第n个写作 名字#n，如 EmployeeUI/Mask/EmployeeUIPanel/EmployeePanel/Steat#2）
   type 路径 文字            在输入框输入文字
   toggle 路径 on|off        切换开关
   slide 路径 数值           拖动滑条
   call 物体 方法 [参数...]  调用场景按钮连着的方法，如 call gameManage ChangeToOriginState
   wait 秒数                 让时间走一会儿
   scene roletool            换到角色形象编辑器
+  scene roleimage           换到游戏里的角色形象编辑器（RoleImageControl，带按钮音效）
   help / quit";
 
     public static void Main(string[] args)
@@ -79,7 +81,14 @@ public static class Program
             case "scene":
                 EngineHost.Reset();
                 EngineHost.LogToConsole = false;
-                GameScene.BuildRoleTool();
+                if (words[1] == "roleimage")
+                {
+                    GameScene.BuildRoleImage();
+                }
+                else
+                {
+                    GameScene.BuildRoleTool();
+                }
                 GameScene.Run(1f);
                 Console.Write(GameScene.Show());
                 return;

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Xunit;
 
@@ -13,6 +14,7 @@ public class AdsTests : Play
         ToOrigin();
         Press("OriginPanel/back/NewGame");
         Assert.DoesNotContain("CompanyNameSettingPanel/back/txt2/Reward", Screen());
+        Assert.Throws<ArgumentException>(() => GameScene.Press("CompanyNameSettingPanel/back/txt2/Reward"));
         Press("beginUI/back/Close");
         Press("CompanyNameSettingPanel/back/OK");
         CloseHelp();
@@ -28,6 +30,7 @@ public class AdsTests : Play
         UIManager.instance.ShowGrowUI();
         GameScene.Run(1f);
         Assert.DoesNotContain("GrowUIPanel/Gen/GoldCoin/Reward", Screen());
+        Assert.Throws<ArgumentException>(() => GameScene.Press("GrowUIPanel/Gen/GoldCoin/Reward"));
     }
 
     [Fact]
@@ -43,6 +46,14 @@ public class AdsTests : Play
         Assert.False(ads.isTimeOverforAdsDure(AdsManager.VideoSceneName.GrowGold));
         Assert.Contains("SetYMEvent|AD_Show|BossAds", ads.GetPlayerActivityInstance().CallList);
         Assert.Contains("SetYMEvent|AD_Click|BossAds", ads.GetPlayerActivityInstance().CallList);
+
+        // The grow screen's reward button grants once for each video.
+        ads.SetVideoReady(ads.getVideoCodeId(AdsManager.VideoSceneName.GrowGold));
+        UIManager.instance.ShowGrowUI();
+        GameScene.Run(1f);
+        Press("GrowUIPanel/Gen/GoldCoin/Reward");
+        Press("GrowUIPanel/Gen/GoldCoin/Reward");
+        Assert.Equal(20, BossModel.instance.GoldCoin);
 
         // A ready employee video offers the designer's special event.
         ads.SetVideoReady(ads.getVideoCodeId(AdsManager.VideoSceneName.EmployDailog));

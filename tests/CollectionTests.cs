@@ -25,9 +25,9 @@ public class CollectionTests : Play
         GameScene.Call("uiManager", "ShowRecordUI");
         GameScene.Run(1f);
         string screen = Screen();
-        Assert.Contains("  RecordPanel/back/Panel/mask/Panel/SpecialTitle/Special/Text: 公司来了一只猫", screen);
-        Assert.Contains("  RecordPanel/back/Panel/mask/Panel/SpecialTitle/Special/Get: 已获得", screen);
-        Assert.Equal(1, Count(screen, "/Special/Get: 已获得"));
+        Assert.Contains("  RecordPanel/back/Panel/mask/Panel/SpecialTitle/Special#4/Text: 公司来了一只猫", screen);
+        Assert.Contains("  RecordPanel/back/Panel/mask/Panel/SpecialTitle/Special#4/Get: 已获得", screen);
+        Assert.Equal(1, Count(screen, "/Get: 已获得"));
         Assert.Equal(BossModel.instance.RoleNameList.Count + "/8", Text("RecordPanel/back/Panel/mask/Panel/RecordTitle/RecordBar1/num"));
         Assert.Contains("苏新月", BossModel.instance.RoleNameList);
         Press("RecordPanel/back/Close");

@@ -90,8 +90,8 @@ public class CompanyTests : Play
         PlayUntil(() => Open("BossUI/CalendarButton"), 20);
         GameManage.instance.AddRandEventNews("腾鹅", "CompanyName发布了新游戏");
         float worldTime = GameManage.instance.WorldTime;
-        GameScene.Press("BossUI/CalendarButton");
-        Assert.Equal("腾鹅发布了新游戏", Text("BossUI/CalendarAnim/News"));
+        Press("BossUI/CalendarButton");
+        Assert.Contains("  BossUI/CalendarAnim/News: 腾鹅发布了新游戏", Screen());
         Assert.Equal(worldTime + 1, GameManage.instance.WorldTime);
         GameScene.Run(1f);
         Assert.False(Open("BossUI/CalendarAnim"));

@@ -3,17 +3,22 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Job 23: the role image editor builds a face from image parts, steps parts and draws a random
-/// face; random faces reach every part.
+/// Job 23: the role image editor (the tool's, and the game's RoleImageControl) builds a face from
+/// image parts, steps parts and draws a random face; random faces reach every part.
 /// </summary>
 public class RoleImageTests : Play
 {
-    [Fact]
-    public void EditorStepsAndWrapsPartsAndShowsThem()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void EditorStepsAndWrapsPartsAndShowsThem(bool m_GameEditor)
     {
         EngineHost.Reset();
         EngineHost.LogToConsole = false;
-        GameScene.BuildRoleTool();
+        if (m_GameEditor)
+            GameScene.BuildRoleImage();
+        else
+            GameScene.BuildRoleTool();
         GameScene.Run(0.5f);
         Text index = GameScene.Find("Earings/Index").GetComponent<Text>();
         int start = int.Parse(index.text);
@@ -29,13 +34,14 @@ public class RoleImageTests : Play
         Assert.Equal("Empty", GameScene.Find("BackGround/WorkCard/HeadPanel/RoleImage/Earings").GetComponent<Image>().sprite.name);
         GameScene.Press("Earings/Dec");
         Assert.Equal("6", index.text);
-        GameScene.Find("Earings/Offset/OffsetX/Text").GetComponent<Text>().text = "12";
+        GameScene.Type("Earings/Offset/OffsetX", "12");
         GameScene.Press("Earings/Dec");
         Transform part = GameScene.Find("BackGround/WorkCard/HeadPanel/RoleImage/Earings").transform;
         Assert.Equal("Earings (5)", part.GetComponent<Image>().sprite.name);
         Assert.Equal(12, part.localPosition.x);
         GameScene.Press("Random");
         Assert.InRange(int.Parse(index.text), 0, 6);
+        Assert.Empty(EngineHost.ScriptErrors);
     }
 
     [Fact]

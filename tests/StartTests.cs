@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -47,7 +48,11 @@ public class StartTests : Play
     [Fact]
     public void FirstScreenStartsANewGameAndAsksBeforeOverwritingASavedRun()
     {
+        // The scene buttons stay hidden until the boss room shows them.
+        Assert.DoesNotContain("ScenceButton", Screen());
         ToOrigin();
+        Assert.DoesNotContain("ScenceButton", Screen());
+        Assert.Throws<ArgumentException>(() => GameScene.Press("ScenceButton/Button3"));
         Assert.DoesNotContain("[OriginPanel/back/Continue]", Screen());
         Press("OriginPanel/back/NewGame");
         Assert.True(Open("beginUI"));
