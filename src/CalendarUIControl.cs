@@ -13,6 +13,7 @@ public class CalendarUIControl : MonoBehaviour
         if (QuestionModel.instance.PendingQuestionsList.Count == 0)
         {
             gameM.weekAdd(1);
+            SaveDataModel.SaveData();
         }
         transform.Find("Date/New").GetComponent<Text>().text = gameM.yearCurr + "年" + gameM.monthCurr + "月";
         transform.Find("News").GetComponent<Text>().text = gameM.NewsTextList.Count > 0 ? gameM.GetRandEventNews() : string.Empty;

@@ -73,7 +73,10 @@ public class ProjectSettingUIControl : MonoBehaviour {
         GameObject.Find("gameManage").GetComponent<GameManage>().initProjectData();
         QuestionModel.gameStage = QuestionModel.Stage.Develop;
         GameManage.instance.isProjectOver = false;
-        GameObject.Find("gameManage").GetComponent<GameManage>().ChangeUIToBoss();
+        // A card that takes no week has already brought the boss room back, so it is built anew.
+        GameManage.instance.RecoverCurrUI("");
+        UIManager.instance.changeUIToBoss();
+        GameManage.instance.AddGameState(GameManage.GameState.Boss);
         Destroy(this.gameObject);
     }
 

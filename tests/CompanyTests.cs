@@ -29,7 +29,9 @@ public class CompanyTests : Play
     public void ProjectSettingSetsTypeScaleAndNameAndStartsDevelopment()
     {
         NewCompany("测试公司");
-        ToProjectSetting();
+        // 画个饼，直接开工！ (card 2) takes no week, so the boss room is up behind the setting.
+        PlayUntil(() => Open("ProjectSettingPanel"), 100, m_Card => m_Card.index > 2);
+        Assert.True(Open("BossUI/CalendarButton"));
         GameScene.Toggle("ProjectSettingPanel/Gen/GameType/Panel/MOBA", true);
         GameScene.Slide("ProjectSettingPanel/Gen/GameScale/Slider", 2);
         Assert.Equal("细心打磨", Text("ProjectSettingPanel/Gen/GameScale/Text"));
@@ -44,6 +46,15 @@ public class CompanyTests : Play
         Assert.Equal("1 周", Text("footPanel/week"));
         Assert.Equal("游戏完成度", Text("topPanel/SchedulePanel/Text"));
         Assert.Contains("SetYMEventWithPara|Project_Start|MOBA|2", AdsManager.instance.GetPlayerActivityInstance().CallList);
+        Assert.False(Open("BossUI/CalendarButton"));
+        Assert.Single(GameObject.FindGameObjectsWithTag("questions"));
+
+        Start();
+        ToOrigin();
+        Press("OriginPanel/back/Continue");
+        Assert.Equal(QuestionModel.Stage.Develop, QuestionModel.gameStage);
+        Assert.Equal("英雄对决", QuestionModel.instance.gameName);
+        Assert.Single(QuestionModel.instance.PendingQuestionsList);
     }
 
     [Fact]
@@ -92,9 +103,9 @@ public class CompanyTests : Play
     }
 
     [Fact]
-    public void CalendarAdvancesAWeekAndBringsTheNews()
+    public void CalendarAdvancesAWeekAndBringsTheNewsAndSavesTheWeek()
     {
-        NewCompany("测试公司");
+        NewProject();
         PlayUntil(() => Open("BossUI/CalendarButton"), 20);
         GameManage.instance.AddRandEventNews("腾鹅", "CompanyName发布了新游戏");
         float worldTime = GameManage.instance.WorldTime;
@@ -104,5 +115,13 @@ public class CompanyTests : Play
         GameScene.Run(1f);
         Assert.False(Open("BossUI/CalendarAnim"));
         Assert.Equal(QuestionModel.instance.PendingQuestionsList.Count, GameObject.FindGameObjectsWithTag("questions").Length);
+        float gameWeek = QuestionModel.instance.GameWeek;
+        float[] dau = (float[])QuestionModel.instance.dauEveryWeek.Clone();
+
+        Start();
+        ToOrigin();
+        Press("OriginPanel/back/Continue");
+        Assert.Equal(gameWeek, QuestionModel.instance.GameWeek);
+        Assert.Equal(dau, QuestionModel.instance.dauEveryWeek);
     }
 }
