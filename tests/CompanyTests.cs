@@ -49,9 +49,7 @@ public class CompanyTests : Play
         Assert.False(Open("BossUI/CalendarButton"));
         Assert.Single(GameObject.FindGameObjectsWithTag("questions"));
 
-        Start();
-        ToOrigin();
-        Press("OriginPanel/back/Continue");
+        StartAgainAndContinue();
         Assert.Equal(QuestionModel.Stage.Develop, QuestionModel.gameStage);
         Assert.Equal("英雄对决", QuestionModel.instance.gameName);
         Assert.Single(QuestionModel.instance.PendingQuestionsList);
@@ -118,9 +116,7 @@ public class CompanyTests : Play
         float gameWeek = QuestionModel.instance.GameWeek;
         float[] dau = (float[])QuestionModel.instance.dauEveryWeek.Clone();
 
-        Start();
-        ToOrigin();
-        Press("OriginPanel/back/Continue");
+        StartAgainAndContinue();
         Assert.Equal(gameWeek, QuestionModel.instance.GameWeek);
         Assert.Equal(dau, QuestionModel.instance.dauEveryWeek);
     }

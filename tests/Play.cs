@@ -38,6 +38,16 @@ public abstract class Play : IDisposable
         GameScene.Run(1f);
     }
 
+    /// <summary>
+    /// A second start of the program that continues the saved run.
+    /// </summary>
+    protected void StartAgainAndContinue()
+    {
+        Start();
+        ToOrigin();
+        Press("OriginPanel/back/Continue");
+    }
+
     public void Dispose()
     {
         EngineHost.Reset();

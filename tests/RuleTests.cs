@@ -108,9 +108,7 @@ public class RuleTests : Play
         GameManage.instance.weekCurr = 40;
         UIManager.instance.ShowGrowUI();
         Assert.Equal(10, BossModel.instance.GoldCoin);
-        Start();
-        ToOrigin();
-        Press("OriginPanel/back/Continue");
+        StartAgainAndContinue();
         Assert.Equal(10, BossModel.instance.GoldCoin);
     }
 

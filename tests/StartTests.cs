@@ -95,9 +95,7 @@ public class StartTests : Play
         float gold = BossModel.instance.GoldCoin;
         Assert.True(File.Exists(SaveDataModel.GetSavePath()));
 
-        Start();
-        ToOrigin();
-        Press("OriginPanel/back/Continue");
+        StartAgainAndContinue();
         Assert.Equal("存档公司", Text("BossUI/Info/CompanyName"));
         Assert.Equal(figures, QuestionModel.currentData);
         Assert.Equal(worldTime, GameManage.instance.WorldTime);
