@@ -46,14 +46,11 @@ public class CompanyNameUIContorl : MonoBehaviour
     {
         GameObject.Find("uiManager").GetComponent<UIManager>().PlayOnButtonAudio();
 
-        // The name is read from the displayed Text child, not from InputField.text.
-        string newCompanyName = GameObject.Find("Canvas/Gen/CompanyNameSettingPanel/back/CompanyName/InputField/Text").GetComponent<Text>().text;
+        string newCompanyName = GameObject.Find("Canvas/Gen/CompanyNameSettingPanel/back/CompanyName/InputField").GetComponent<InputField>().text;
         QuestionModel.instance.SetCompanyName(newCompanyName);
         // Confirming a name clears the game-over flag before the panel plays its exit.
         GameManage.instance.isGameOver = false;
         GetComponent<Animation>().Play("UIOutAnim");
-
-        UIManager.instance.PlayOnButtonAudio();
     }
     //清除自身
     public void DestroyThis()
@@ -72,7 +69,7 @@ public class CompanyNameUIContorl : MonoBehaviour
     {
         if (GameConfig.instance.NeedSensiTxt)
         {
-            string EnterStr = GameObject.Find("Canvas/Gen/CompanyNameSettingPanel/back/CompanyName/InputField/Text").GetComponent<Text>().text;
+            string EnterStr = GameObject.Find("Canvas/Gen/CompanyNameSettingPanel/back/CompanyName/InputField").GetComponent<InputField>().text;
             // Writing back to the InputField replaces the typed text with the filtered result.
             GameObject.Find("Canvas/Gen/CompanyNameSettingPanel/back/CompanyName/InputField").GetComponent<InputField>().text = BaseFunc.instance.CheckSensiTxt(EnterStr);
         }

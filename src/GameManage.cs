@@ -806,7 +806,8 @@ public class GameManage : MonoBehaviour
             comps.CompanyName = CompanyName;
             comps.Assests = Assest;
             comps.Rank = CountCompanyRank(CompanyName, Assest);
-            CompanyAssestsList.Add(comps);
+            // CountCompanyRank has already listed the company at that place.
+            CompanyAssestsList[comps.Rank] = comps;
         }
 
         SortCompanyList();

@@ -508,9 +508,11 @@ public class PlatReportUIControl : MonoBehaviour
         if (SelfData.CurrSelfData.Morale > 0)
         {
             SetMorale(obj, 1, SelfData.CurrSelfData.Morale);
+            SetMorale(obj, 2, 0);
         }//失去士气值
         else if (SelfData.CurrSelfData.Morale < 0)
         {
+            SetMorale(obj, 1, 0);
             SetMorale(obj, 2, SelfData.CurrSelfData.Morale);
         }//没有士气值
         else
@@ -563,9 +565,11 @@ public class PlatReportUIControl : MonoBehaviour
         if (_m_SelfData.CurrSelfData.Morale > 0)
         {
             SetMorale(obj, 1, _m_SelfData.CurrSelfData.Morale);
+            SetMorale(obj, 2, 0);
         }//失去士气值
         else if (_m_SelfData.CurrSelfData.Morale < 0)
         {
+            SetMorale(obj, 1, 0);
             SetMorale(obj, 2, _m_SelfData.CurrSelfData.Morale);
         }//没有士气值
         else

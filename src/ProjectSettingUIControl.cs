@@ -46,7 +46,7 @@ public class ProjectSettingUIControl : MonoBehaviour {
     public void outAnim()
     {
         GameObject.Find("uiManager").GetComponent<UIManager>().PlayOnButtonAudio();
-        string _name = GameObject.Find("Canvas/Gen/ProjectSettingPanel/Gen/GameName/InputField/Text").GetComponent<Text>().text;
+        string _name = GameObject.Find("Canvas/Gen/ProjectSettingPanel/Gen/GameName/InputField").GetComponent<InputField>().text;
         QuestionM.SetGameName(_name);
         QuestionModel.GameType gameType = QuestionModel.GameType.common;
         ToggleGroup _gameTypeObj = GameObject.Find("Canvas/Gen/ProjectSettingPanel/Gen/GameType/Panel").GetComponent<ToggleGroup>(); ;
@@ -84,7 +84,7 @@ public class ProjectSettingUIControl : MonoBehaviour {
     {
         if (GameConfig.instance.NeedSensiTxt)
         {
-            string _name = GameObject.Find("Canvas/Gen/ProjectSettingPanel/Gen/GameName/InputField/Text").GetComponent<Text>().text;
+            string _name = GameObject.Find("Canvas/Gen/ProjectSettingPanel/Gen/GameName/InputField").GetComponent<InputField>().text;
             GameObject.Find("Canvas/Gen/ProjectSettingPanel/Gen/GameName/InputField").GetComponent<InputField>().text = BaseFunc.instance.CheckSensiTxt(_name);
         }
     }

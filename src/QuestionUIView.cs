@@ -34,6 +34,7 @@ public class QuestionUIView : MonoBehaviour {
 		GetRoleImage((int) questionView.roleImage);
 		// 设置问题显示
 		transform.Find("question").GetComponent<Text>().text = questionView.question;
+		transform.Find("question").GetComponent<RectTransform>().localScale = Vector2.one;
 		transform.Find("answerLeft").GetComponent<Text>().text = questionView.leftAnswer;
 		transform.Find("answerRight").GetComponent<Text>().text = questionView.rightAnswer;
 		// 设置答案显示

@@ -134,6 +134,12 @@ public class ReportUIControl : MonoBehaviour
             decArrowData = 0f;
             decArrowPosition = currData;
             incData = (endNum - startNum) / max * histogramLength;
+            // From a negative old value, only the positive part of the new value is drawn, because
+            // curr is clamped to 0.
+            if (startNum < 0f)
+            {
+                incData = ((endNum < 0f) ? 0f : (endNum / max * histogramLength));
+            }
             incPosition = currData;
             // The arrow head appears only when the bar is longer than 12, so it does not stand out
             // past a very short bar.

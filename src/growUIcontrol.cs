@@ -47,8 +47,8 @@ public class growUIcontrol : MonoBehaviour
     void Update()
     {
         moveTime += Time.deltaTime;
-        // MoveExp and MoveGoldCoin only run while isMoveing is true, which SetGoal or AddGoldCoin
-        // sets.
+        // MoveExp and MoveGoldCoin only run while isMoveing is true, which SetGoldCoin, SetGoal or
+        // AddGoldCoin sets.
         if (moveTime > 0.05f && isMoveing)
         {
             MoveExp();
@@ -136,8 +136,8 @@ public class growUIcontrol : MonoBehaviour
 
         for (int i = 0; i < BossModel.BossCapaCount; i++)
         {
-            // Only abilities that gain experience animate; if none gain and coins are already at
-            // goal, animation still runs until the coin step clears isMovesGold.
+            // Only abilities that gain experience animate; if none gain, the coin count still runs
+            // until the coin step clears isMovesGold.
             if (GoalExp[i] > BossExp[i])
             {
                 isMoves[i] = true;
@@ -193,6 +193,7 @@ public class growUIcontrol : MonoBehaviour
         ShowGoldCoin();
         GoldCoinGoal = BossM.CountGoldCoin(GameObject.Find("gameManage").GetComponent<GameManage>().weekCurr);
         isMovesGold = true;
+        isMoveing = true;
     }
 
     public void MoveGoldCoin()
