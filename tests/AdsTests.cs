@@ -3,7 +3,7 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// Job 22: every ad offer answers "not ready" through the stand-in; a test's own call makes a
+/// Every ad offer answers "not ready" through the stand-in; a test's own call makes a
 /// video ready to reach the reward branches.
 /// </summary>
 public class AdsTests : Play

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Jobs 12 and 13: records and specials, the item box and placing items in the rooms.
+/// Records and specials, the item box and placing items in the rooms.
 /// </summary>
 public class CollectionTests : Play
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 4 to 8: company naming, project setting, the boss room, question cards and the calendar.
+/// Company naming, project setting, the boss room, question cards and the calendar.
 /// </summary>
 public class CompanyTests : Play
 {

@@ -2,7 +2,7 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// Job 20: random company events and news, rankings, and world and special events.
+/// Random company events and news, rankings, and world and special events.
 /// </summary>
 public class EventTests : Play
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 14 and 15: employees (list, record, talk, raise, dismiss) and people in the park.
+/// Employees (list, record, talk, raise, dismiss) and people in the park.
 /// </summary>
 public class PeopleTests : Play
 {

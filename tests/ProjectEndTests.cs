@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 10, 11 and 21: the project-over screen, growth of the boss, the game-over screen and the
+/// The project-over screen, growth of the boss, the game-over screen and the
 /// end of the calendar.
 /// </summary>
 public class ProjectEndTests : Play

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Job 9: the new report, the platform report and the yearly report with tactics and comments.
+/// The new report, the platform report and the yearly report with tactics and comments.
 /// </summary>
 public class ReportTests : Play
 {

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Job 23: the role image editor (the tool's, and the game's RoleImageControl) builds a face from
+/// The role image editor (the tool's, and the game's RoleImageControl) builds a face from
 /// image parts, steps parts and draws a random face; random faces reach every part.
 /// </summary>
 public class RoleImageTests : Play

@@ -1,7 +1,7 @@
 using Xunit;
 
 /// <summary>
-/// The rules the jobs rest on: the screen-state stack, the report's ranks, platform and game data
+/// The rules the game rests on: the screen-state stack, the report's ranks, platform and game data
 /// figures, what carries from one project to the next, and the coins the grow screen saves.
 /// </summary>
 public class RuleTests : Play

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 16, 17 and 18: rank and data screens, settings, and help screens shown once.
+/// Rank and data screens, settings, and help screens shown once.
 /// </summary>
 public class ScreenTests : Play
 {

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 1, 2, 3 and 19: the start, the key check, the first screen, and save and load.
+/// The start, the key check, the first screen, and save and load.
 /// </summary>
 public class StartTests : Play
 {
