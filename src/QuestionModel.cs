@@ -408,31 +408,30 @@ public class QuestionModel : MonoBehaviour
     //裁员
     public void RemoveEmploy(EmploySt m_Employ)
     {
-        PersonModel.PersonSt tempPerson = PersonModel.instance.GetPersonByIndex(m_Employ.PersonIndex);
+        PersonModel.PersonSt person = PersonModel.instance.GetPersonByIndex(m_Employ.PersonIndex);
         // Dismissal costs 5 morale and removes that person's salary from the cost.
         changeOneData("self", -5, 3, false);
-        changeOneData("self", -tempPerson.Data[3], 8, false);
+        changeOneData("self", -person.Data[3], 8, false);
         employList.Remove(m_Employ);
     }
     //加薪
     public void RaiseEmploy(EmploySt m_Employ)
     {
-        EmploySt emp = m_Employ;
-        PersonModel.PersonSt tempPerson = PersonModel.instance.GetPersonByIndex(emp.PersonIndex);
-        tempPerson.Data[3] += 3000;
-        tempPerson.Data[1] += 20;
+        PersonModel.PersonSt person = PersonModel.instance.GetPersonByIndex(m_Employ.PersonIndex);
+        person.Data[3] += 3000;
+        person.Data[1] += 20;
         // Morale from the raise is capped at the person model's maximum.
-        tempPerson.Data[1] = tempPerson.Data[1] <= PersonModel.instance.MoraleMax
-            ? tempPerson.Data[1]
+        person.Data[1] = person.Data[1] <= PersonModel.instance.MoraleMax
+            ? person.Data[1]
             : PersonModel.instance.MoraleMax;
         // The extra value shrinks as salary rises. After a raise to 9000 it adds 8 - 3 = 5, and
         // from 24000 upward it adds nothing.
-        float tempFloat = 8 - (tempPerson.Data[3] / 3000);
-        tempFloat = tempFloat > 0 ? tempFloat : 0;
-        tempPerson.Data[2] += tempFloat;
+        float favorGain = 8 - (person.Data[3] / 3000);
+        favorGain = favorGain > 0 ? favorGain : 0;
+        person.Data[2] += favorGain;
         changeOneData("self", 5, 3, false);
         changeOneData("self", 3000, 8, false);
-        PersonModel.instance.ChangePersonData(tempPerson);
+        PersonModel.instance.ChangePersonData(person);
     }
     //修改所有员工士气
     public void ChangeEmployMorale(float m_Morale)
@@ -444,12 +443,12 @@ public class QuestionModel : MonoBehaviour
         {
             for (int i = 0; i < employList.Count; i++)
             {
-                PersonModel.PersonSt tempPerson = PersonModel.instance.GetPersonByIndex(employList[i].PersonIndex);
-                tempPerson.Data[1] += moraleChange;
+                PersonModel.PersonSt person = PersonModel.instance.GetPersonByIndex(employList[i].PersonIndex);
+                person.Data[1] += moraleChange;
                 // Personal morale stays within 0 to 100.
-                tempPerson.Data[1] = tempPerson.Data[1] > 100 ? 100 : tempPerson.Data[1];
-                tempPerson.Data[1] = tempPerson.Data[1] < 0 ? 0 : tempPerson.Data[1];
-                PersonModel.instance.ChangePersonData(tempPerson);
+                person.Data[1] = person.Data[1] > 100 ? 100 : person.Data[1];
+                person.Data[1] = person.Data[1] < 0 ? 0 : person.Data[1];
+                PersonModel.instance.ChangePersonData(person);
             }
         }
     }
@@ -528,17 +527,17 @@ public class QuestionModel : MonoBehaviour
     //新增游戏记录
     public void AddGameHis(string m_GameName, GameType m_GameType, float m_yearS, float m_monthS, float m_yearE, float m_monthE, float m_PlayerSum, float m_Rank, float m_Profit)
     {
-        GameHisSt tempGame = new GameHisSt();
-        tempGame.GameName = m_GameName;
-        tempGame.gameType = m_GameType;
-        tempGame.yearStart = m_yearS;
-        tempGame.monthStart = m_monthS;
-        tempGame.yearEnd = m_yearE;
-        tempGame.monthEnd = m_monthE;
-        tempGame.PlayerSum = m_PlayerSum;
-        tempGame.Rank = m_Rank;
-        tempGame.Profit = m_Profit;
-        GameHisList.Add(tempGame);
+        GameHisSt gameHis = new GameHisSt();
+        gameHis.GameName = m_GameName;
+        gameHis.gameType = m_GameType;
+        gameHis.yearStart = m_yearS;
+        gameHis.monthStart = m_monthS;
+        gameHis.yearEnd = m_yearE;
+        gameHis.monthEnd = m_monthE;
+        gameHis.PlayerSum = m_PlayerSum;
+        gameHis.Rank = m_Rank;
+        gameHis.Profit = m_Profit;
+        GameHisList.Add(gameHis);
     }
     /// <summary>
     /// 获取利润前三的游戏结果
@@ -546,41 +545,41 @@ public class QuestionModel : MonoBehaviour
     /// <returns></returns>
     public List<GameHisSt> GetTopThreeGame()
     {
-        List<GameHisSt> tempGameList = new List<GameHisSt>();
+        List<GameHisSt> topGames = new List<GameHisSt>();
         // This sorts the history in place by profit, highest first. The result always has three
         // entries, and missing ones are padded with Rank -1.
         GameHisList.Sort((a, b) => -a.Profit.CompareTo(b.Profit));
         if (GameHisList.Count >= 1)
         {
-            tempGameList.Add(GameHisList[0]);
+            topGames.Add(GameHisList[0]);
         }
         else
         {
-            GameHisSt tempGame = new GameHisSt();
-            tempGame.Rank = -1;
-            tempGameList.Add(tempGame);
+            GameHisSt emptyGame = new GameHisSt();
+            emptyGame.Rank = -1;
+            topGames.Add(emptyGame);
         }
         if (GameHisList.Count >= 2)
         {
-            tempGameList.Add(GameHisList[1]);
+            topGames.Add(GameHisList[1]);
         }
         else
         {
-            GameHisSt tempGame = new GameHisSt();
-            tempGame.Rank = -1;
-            tempGameList.Add(tempGame);
+            GameHisSt emptyGame = new GameHisSt();
+            emptyGame.Rank = -1;
+            topGames.Add(emptyGame);
         }
         if (GameHisList.Count >= 3)
         {
-            tempGameList.Add(GameHisList[2]);
+            topGames.Add(GameHisList[2]);
         }
         else
         {
-            GameHisSt tempGame = new GameHisSt();
-            tempGame.Rank = -1;
-            tempGameList.Add(tempGame);
+            GameHisSt emptyGame = new GameHisSt();
+            emptyGame.Rank = -1;
+            topGames.Add(emptyGame);
         }
-        return tempGameList;
+        return topGames;
     }
     //获取利润最高的游戏记录
     public GameHisSt GetTopGame()
@@ -681,11 +680,11 @@ public class QuestionModel : MonoBehaviour
         }
         if (!isHaveEvent)
         {
-            tiggerType i;
-            i = new tiggerType();
-            i.index = ansIndex;
-            i.week = GameManage.instance.GetWorldTime();
-            isGameTigger.Add(i);
+            tiggerType newTigger;
+            newTigger = new tiggerType();
+            newTigger.index = ansIndex;
+            newTigger.week = GameManage.instance.GetWorldTime();
+            isGameTigger.Add(newTigger);
         }
     }
     //游戏平台信息
@@ -840,7 +839,7 @@ public class QuestionModel : MonoBehaviour
     /// <returns></returns>
     public float GetLastPlatData(string m_PlatName, string m_Path)
     {
-        PlatDataSt temp = LastPlatList.Find((a) =>
+        PlatDataSt platData = LastPlatList.Find((a) =>
         {
             if (a.PlatName == m_PlatName)
             {
@@ -851,13 +850,13 @@ public class QuestionModel : MonoBehaviour
         switch (m_Path)
         {
             case "Bills":
-                return temp.Bills;
+                return platData.Bills;
             case "Income":
-                return temp.Income;
+                return platData.Income;
             case "Player":
-                return temp.Player;
+                return platData.Player;
             case "Bug":
-                return temp.Bug;
+                return platData.Bug;
 
             // An unknown field name returns -1, which is a valid-looking value only for fields
             // that cannot be negative.
@@ -1212,7 +1211,7 @@ public class QuestionModel : MonoBehaviour
         currentData[4] = 0;
         currentData[5] = 1;
         currentData[7] = 0;
-        float tempBug = currentData[2];
+        float remainingBug = currentData[2];
         LastPlatList.Clear();
         for (int i = 0; i < CurrPlatList.Count; i++)
         {
@@ -1222,7 +1221,7 @@ public class QuestionModel : MonoBehaviour
             platTemp.Bills = 0;
             platTemp.Income = 0;
             platTemp.Player = 0;
-            tempBug -= platTemp.Bug;
+            remainingBug -= platTemp.Bug;
             platTemp.Bug = 0;
             platTemp.Division = 0.5f;
             platTemp.isSolveBug = false;
@@ -1232,7 +1231,7 @@ public class QuestionModel : MonoBehaviour
         }
         // Leftover bug carries into the next project, reduced by the boss's skill value and never
         // below zero.
-        currentData[2] = (tempBug - BossModel.instance.GetCapaNum()[2]) > 0 ? (tempBug - BossModel.instance.GetCapaNum()[2]) : 0;
+        currentData[2] = (remainingBug - BossModel.instance.GetCapaNum()[2]) > 0 ? (remainingBug - BossModel.instance.GetCapaNum()[2]) : 0;
         SelfBug = currentData[2];
         // A new project regains morale from the boss's skill value. The change goes through the
         // normal path, so it is clamped and reaches staff.
@@ -1255,17 +1254,17 @@ public class QuestionModel : MonoBehaviour
     public void initCompanyData()
     {
         //初始公司数值
-        float[] tempPara = BossModel.instance.GetCapaNum();
+        float[] bossCapa = BossModel.instance.GetCapaNum();
         instance.PersonCost = 30000;
         instance.CompanyCost = 60000;
 
         currentData[8] = 30000;
 
-        currentData[1] = tempPara[1];
+        currentData[1] = bossCapa[1];
         // The starting bug is 35 minus the boss's skill value, never negative. Morale starts at 50
         // plus the skill value.
-        currentData[2] = (35 - tempPara[2]) >= 0 ? (35 - tempPara[2]) : 0;
-        currentData[3] = 50 + tempPara[3];
+        currentData[2] = (35 - bossCapa[2]) >= 0 ? (35 - bossCapa[2]) : 0;
+        currentData[3] = 50 + bossCapa[3];
     }
 
     //初始游戏数值
@@ -1277,12 +1276,12 @@ public class QuestionModel : MonoBehaviour
         }
         headhunter = false;
 
-        float[] tempPara = this.GetComponent<BossModel>().GetCapaNum();
+        float[] bossCapa = this.GetComponent<BossModel>().GetCapaNum();
 
-        currentData[5] = 1 + tempPara[0];
+        currentData[5] = 1 + bossCapa[0];
         // Each new project adds 20 minus the skill value on top of the leftover bug, never less
         // than zero.
-        currentData[2] += (20 - tempPara[2]) >= 0 ? (20 - tempPara[2]) : 0;
+        currentData[2] += (20 - bossCapa[2]) >= 0 ? (20 - bossCapa[2]) : 0;
         currentData[7] = 0;
 
         GameProfit = 0;
@@ -1584,19 +1583,19 @@ public class QuestionModel : MonoBehaviour
     }
 
     //修改单个数值
-    public void changeOneData(string m_PlatName, float num, int index, bool forPara)
+    public void changeOneData(string m_PlatName, float value, int index, bool forPara)
     {
         float[] result = new float[dataCount];
         for (int i = 0; i < result.Length; i++)
         {
             result[i] = 0;
         }
-        result[index] = num;
+        result[index] = value;
         changeAllData(m_PlatName, result, forPara, 0);
     }
 
     //数值换算显示长度
-    public float dataSafeCount(string type, float num)
+    public float dataSafeCount(string type, float value)
     {
         float result;
         float max = 100;
@@ -1606,13 +1605,13 @@ public class QuestionModel : MonoBehaviour
                 max = 48;
                 // Values are turned into bar lengths and clamped to 0 through max. DAU fills the
                 // bar at 1000 × DNUStand. For bug, 100 fills half of the 46 units, which is 23.
-                result = num / (DNUStand * 1000) * max;
+                result = value / (DNUStand * 1000) * max;
                 result = result > max ? max : result;
                 result = result < 0 ? 0 : result;
                 break;
             case "income":
                 max = 45;
-                result = num / (DNUStand * 8 * ARPUStand * 7 * 400) * max;
+                result = value / (DNUStand * 8 * ARPUStand * 7 * 400) * max;
                 result = result > max ? max : result;
                 result = result < 0 ? 0 : result;
                 break;
@@ -1623,19 +1622,19 @@ public class QuestionModel : MonoBehaviour
                 break;
             case "morale":
                 max = 45;
-                result = num / 100 * max;
+                result = value / 100 * max;
                 result = result > max ? max : result;
                 result = result < 0 ? 0 : result;
                 break;
             case "bug":
                 max = 46;
-                result = num / 200 * max;
+                result = value / 200 * max;
                 result = result > max ? max : result;
                 result = result < 0 ? 0 : result;
                 break;
             case "Schedule":
                 max = 720;
-                result = num / 100 * max;
+                result = value / 100 * max;
                 result = result > max ? max : result;
                 result = result < 0 ? 0 : result;
                 break;
@@ -2060,8 +2059,7 @@ public class QuestionModel : MonoBehaviour
     public QuestionSt getQuestionData()
     {
         QuestionSt result;
-        List<QuestionSt> questionList = new List<QuestionSt>();
-        questionList = lookupData();
+        List<QuestionSt> questionList = lookupData();
         questionList = checkupQuestionList(questionList);
         float weightSum = 0;
         foreach (QuestionSt item in questionList)
@@ -2378,9 +2376,7 @@ public class QuestionModel : MonoBehaviour
 
     public string ReplaceStr(string m_String, string m_GoalStr, string m_RepStr)
     {
-        string result = m_String;
-        result = result.Replace(m_GoalStr, m_RepStr);
-        return result;
+        return m_String.Replace(m_GoalStr, m_RepStr);
     }
 
     //独立游戏不同付费方式的玩家和收入
