@@ -1815,34 +1815,34 @@ public class QuestionModel : MonoBehaviour
     }
 
     //判断问题是否满足出题条件
-    public bool isQuestionHit(QuestionSt questionTemp)
+    public bool isQuestionHit(QuestionSt question)
     {
         bool isHit = true;
         // Common questions fit every game type. All other questions need the current type.
-        if (questionTemp.gameType != GameType.common && questionTemp.gameType != gameType)
+        if (question.gameType != GameType.common && question.gameType != gameType)
         {
             isHit = false;
             return isHit;
         }
         // A maximum of -1 means there is no upper week limit.
-        if (questionTemp.weekMax == -1)
+        if (question.weekMax == -1)
         {
-            if (gameM.weekCurr < questionTemp.weekMin)
+            if (gameM.weekCurr < question.weekMin)
             {
                 isHit = false;
             }
         }
-        else if (gameM.weekCurr < questionTemp.weekMin || gameM.weekCurr > questionTemp.weekMax)
+        else if (gameM.weekCurr < question.weekMin || gameM.weekCurr > question.weekMax)
         {
             isHit = false;
         }
         bool isStageHit = true;
-        if (questionTemp.stageLimit != Stage.all)
+        if (question.stageLimit != Stage.all)
         {
             // The Game stage limit covers both development and live operation.
-            if (questionTemp.stageLimit != Stage.Game)
+            if (question.stageLimit != Stage.Game)
             {
-                if (questionTemp.stageLimit != gameStage)
+                if (question.stageLimit != gameStage)
                 {
                     isStageHit = false;
                 }
@@ -1858,11 +1858,11 @@ public class QuestionModel : MonoBehaviour
         }
         // For questions set in the player's own company, the named character has to be on staff. A
         // role name that is not in the person bank passes this check.
-        if (questionTemp.companyName == "XX游戏公司")
+        if (question.companyName == "XX游戏公司")
         {
             foreach (PersonModel.PersonSt person in PersonModel.instance.PersonBank)
             {
-                if (person.name == questionTemp.roleName)
+                if (person.name == question.roleName)
                 {
                     bool isEmployed = false;
                     foreach (EmploySt employ in employList)
@@ -1889,14 +1889,14 @@ public class QuestionModel : MonoBehaviour
                 break;
             }
             // As with weeks, an upper limit of -1 leaves only a lower bound.
-            if (questionTemp.limitData[i, 1] == -1)
+            if (question.limitData[i, 1] == -1)
             {
-                if (currentData[i] < questionTemp.limitData[i, 0])
+                if (currentData[i] < question.limitData[i, 0])
                 {
                     isHit = false;
                 }
             }
-            else if (currentData[i] < questionTemp.limitData[i, 0] || currentData[i] > questionTemp.limitData[i, 1])
+            else if (currentData[i] < question.limitData[i, 0] || currentData[i] > question.limitData[i, 1])
             {
                 isHit = false;
             }
@@ -1905,21 +1905,21 @@ public class QuestionModel : MonoBehaviour
         {
             return isHit;
         }
-        if (questionTemp.profitMax == -1)
+        if (question.profitMax == -1)
         {
-            if (GameProfit < questionTemp.profitMin)
+            if (GameProfit < question.profitMin)
             {
                 isHit = false;
             }
         }
-        else if (GameProfit < questionTemp.profitMin || GameProfit > questionTemp.profitMax)
+        else if (GameProfit < question.profitMin || GameProfit > question.profitMax)
         {
             isHit = false;
         }
         // Every prerequisite has to have happened within its window.
-        if (questionTemp.preQuestions.Count > 0)
+        if (question.preQuestions.Count > 0)
         {
-            foreach (tiggerType item in questionTemp.preQuestions)
+            foreach (tiggerType item in question.preQuestions)
             {
                 if (!isTiggerQuestion(item))
                 {
@@ -1933,9 +1933,9 @@ public class QuestionModel : MonoBehaviour
             return isHit;
         }
         // Any repelling event within its window rules the question out.
-        if (questionTemp.repelQuestions.Count > 0)
+        if (question.repelQuestions.Count > 0)
         {
-            foreach (tiggerType item in questionTemp.repelQuestions)
+            foreach (tiggerType item in question.repelQuestions)
             {
                 if (isTiggerQuestion(item))
                 {
@@ -1949,12 +1949,12 @@ public class QuestionModel : MonoBehaviour
             return isHit;
         }
         // Parallel prerequisites need only one hit, so the scan stops at the first hit.
-        bool[] paraHits = new bool[questionTemp.paraPreQuestions.Count];
-        if (questionTemp.paraPreQuestions.Count > 0)
+        bool[] paraHits = new bool[question.paraPreQuestions.Count];
+        if (question.paraPreQuestions.Count > 0)
         {
-            for (int i = 0; i < questionTemp.paraPreQuestions.Count; i++)
+            for (int i = 0; i < question.paraPreQuestions.Count; i++)
             {
-                if (isTiggerQuestion(questionTemp.paraPreQuestions[i]))
+                if (isTiggerQuestion(question.paraPreQuestions[i]))
                 {
                     paraHits[i] = true;
                     break;
