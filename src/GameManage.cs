@@ -261,17 +261,17 @@ public class GameManage : MonoBehaviour
     }
 
     /// <summary>
-    /// Advances every clock by num weeks. It can end the run or the project, and otherwise counts
+    /// Advances every clock by weekCount weeks. It can end the run or the project, and otherwise counts
     /// toward the next report.
     /// </summary>
-    public void weekAdd(float num)
+    public void weekAdd(float weekCount)
     {
         // Taken before advancing, so each whole week crossed raises one question and one save.
-        // Example: weekCurr 3 plus num 2 gives 5 and two questions.
-        int a = Mathf.FloorToInt(GetProjectWeek());
-        weekCurr += num;
-        WorldTime += num;
-        weekForMonth += num;
+        // Example: weekCurr 3 plus weekCount 2 gives 5 and two questions.
+        int wholeWeekBefore = Mathf.FloorToInt(GetProjectWeek());
+        weekCurr += weekCount;
+        WorldTime += weekCount;
+        weekForMonth += weekCount;
         // A month is exactly 4 weeks. Resetting to 1 drops any fraction, e.g. 4.5 + 1 = 5.5
         // becomes 1.
         if (weekForMonth > 4)
@@ -285,9 +285,9 @@ public class GameManage : MonoBehaviour
             }
         }
         uiManager.showFootData(yearCurr, monthCurr, weekCurr);
-        if (Mathf.FloorToInt(weekCurr) > a)
+        if (Mathf.FloorToInt(weekCurr) > wholeWeekBefore)
         {
-            for (int i = 0; i < Mathf.FloorToInt(weekCurr) - a; i++)
+            for (int i = 0; i < Mathf.FloorToInt(weekCurr) - wholeWeekBefore; i++)
             {
                 questionM.AddNewQuestion();
                 SaveDataModel.SaveData();
@@ -431,7 +431,7 @@ public class GameManage : MonoBehaviour
 
         // Starting at 1, the counter passes reportUnit after 12 added weeks. It then shows the
         // report and moves the rivals' assets.
-        weekForReport += num;
+        weekForReport += weekCount;
         if (weekForReport > reportUnit)
         {
             uiManager.showNewReport(yearCurr, monthCurr, weekForMonth, reportUnit);
@@ -489,17 +489,17 @@ public class GameManage : MonoBehaviour
     /// </summary>
     public void SetGameState()
     {
-        GameState a = GameState.all;
-        int num = 0;
+        GameState topState = GameState.all;
+        int topLevel = 0;
         foreach (var gamestate in GameStateList)
         {
-            if (GameStateClass[(int)gamestate] > num)
+            if (GameStateClass[(int)gamestate] > topLevel)
             {
-                a = gamestate;
-                num = GameStateClass[(int)gamestate];
+                topState = gamestate;
+                topLevel = GameStateClass[(int)gamestate];
             }
         }
-        GameManage.gameState = a;
+        GameManage.gameState = topState;
     }
 
 
@@ -526,9 +526,9 @@ public class GameManage : MonoBehaviour
     /// </summary>
     public void returnGameState()
     {
-        GameState t = gameState;
+        GameState current = gameState;
         gameState = lastGameState;
-        lastGameState = t;
+        lastGameState = current;
     }
 
     public void restartGame()
@@ -631,21 +631,21 @@ public class GameManage : MonoBehaviour
 
             }
 
-            GameObject[] vo = GameObject.FindGameObjectsWithTag("questions");
-            if (vo.Length > 0)
+            GameObject[] questionMarkers = GameObject.FindGameObjectsWithTag("questions");
+            if (questionMarkers.Length > 0)
             {
-                for (int i = 0; i < vo.Length; i++)
+                for (int i = 0; i < questionMarkers.Length; i++)
                 {
-                    Destroy(vo[i]);
+                    Destroy(questionMarkers[i]);
                 }
             }
 
             if (GameObject.FindGameObjectWithTag("CalendarButton"))
             {
-                GameObject[] ino = GameObject.FindGameObjectsWithTag("CalendarButton");
-                for (int n = 0; n < ino.Length; n++)
+                GameObject[] calendarButtons = GameObject.FindGameObjectsWithTag("CalendarButton");
+                for (int n = 0; n < calendarButtons.Length; n++)
                 {
-                    Destroy(ino[n]);
+                    Destroy(calendarButtons[n]);
 
                 }
             }
@@ -924,9 +924,9 @@ public class GameManage : MonoBehaviour
             if (companys[i].CompanyName != QuestionModel.instance.companyName)
             {
                 // The int overload returns 1..99, so an event fires on 1 or 2, about 2%.
-                float randModelAss = UnityEngine.Random.Range(1, 100);
+                float eventRoll = UnityEngine.Random.Range(1, 100);
 
-                if (randModelAss < 3)
+                if (eventRoll < 3)
                 {
                     RandEventSt randEv = GetRandCompanyEvent();
                     // AssRatio is a percentage of the current assets. Gains are capped at 1e8;
@@ -942,8 +942,8 @@ public class GameManage : MonoBehaviour
                 else
                 {
                     // Otherwise assets drift by between -1.2% and +1.5%.
-                    float RandNum = UnityEngine.Random.Range(-1.2f, 1.5f);
-                    float RandAssest = companys[i].Assests * RandNum / 100f;
+                    float driftPercent = UnityEngine.Random.Range(-1.2f, 1.5f);
+                    float RandAssest = companys[i].Assests * driftPercent / 100f;
                     RandAssest = RandAssest > 1E8f ? 1e8f : RandAssest;
                     AddCompanyAssest(companys[i].CompanyName, RandAssest);
                 }
@@ -971,9 +971,9 @@ public class GameManage : MonoBehaviour
     //获取随机的新闻文字并从列表中删除
     public string GetRandEventNews()
     {
-        int a = UnityEngine.Random.Range(0, NewsTextList.Count);
-        string news = NewsTextList[a];
-        NewsTextList.RemoveAt(a);
+        int index = UnityEngine.Random.Range(0, NewsTextList.Count);
+        string news = NewsTextList[index];
+        NewsTextList.RemoveAt(index);
         return news;
     }
     #endregion
@@ -1076,15 +1076,15 @@ public class GameManage : MonoBehaviour
     /// </summary>
     public GameState GetCurrMainGameState()
     {
-        GameState a = GameState.all;
+        GameState mainState = GameState.all;
         foreach (var gamestate in GameStateList)
         {
             if (GameStateClass[(int)gamestate] == 1)
             {
-                a = gamestate;
+                mainState = gamestate;
             }
         }
-        return a;
+        return mainState;
     }
     #endregion
 
@@ -1094,10 +1094,10 @@ public class GameManage : MonoBehaviour
     public string GetStringVersion()
     {
         string str;
-        int a = Mathf.FloorToInt(GameVersion / 10000f);
-        int b = Mathf.FloorToInt((GameVersion % 10000) / 100f);
-        int c = Mathf.FloorToInt((GameVersion % 100));
-        str = a + "." + b + "." + c;
+        int major = Mathf.FloorToInt(GameVersion / 10000f);
+        int minor = Mathf.FloorToInt((GameVersion % 10000) / 100f);
+        int patch = Mathf.FloorToInt((GameVersion % 100));
+        str = major + "." + minor + "." + patch;
         return str;
     }
     /// <summary>
