@@ -354,18 +354,18 @@ public class UIManager : MonoBehaviour {
 
 			//ClearCalendar
 			if (GameObject.FindGameObjectWithTag ("CalendarButton")) {
-				GameObject[] ob_Arra3 = GameObject.FindGameObjectsWithTag ("CalendarButton");
-				for (int i = 0; i < ob_Arra3.Length; i++) {
-					GameObject.Destroy (ob_Arra3 [i]);
+				GameObject[] calendarButtons = GameObject.FindGameObjectsWithTag ("CalendarButton");
+				for (int i = 0; i < calendarButtons.Length; i++) {
+					GameObject.Destroy (calendarButtons [i]);
 				}
 			}
 
 			instance.ShowBossQuestionAt (true);
 		} else {
 			//Clear Old Questions
-			GameObject[] ob_Arra = GameObject.FindGameObjectsWithTag ("questions");
-			for (int i = 0; i < ob_Arra.Length; i++) {
-				GameObject.Destroy (ob_Arra [i]);
+			GameObject[] oldQuestions = GameObject.FindGameObjectsWithTag ("questions");
+			for (int i = 0; i < oldQuestions.Length; i++) {
+				GameObject.Destroy (oldQuestions [i]);
 			}
 
 			//新建Calendar
@@ -560,10 +560,10 @@ public class UIManager : MonoBehaviour {
 				GameObject.FindGameObjectWithTag ("BossUI").GetComponent<Animation> ().Play ("bossOutAnim");
 			}
 			//Clear Old Questions
-			GameObject[] ob_Arra = GameObject.FindGameObjectsWithTag ("questions");
-			if (ob_Arra.Length > 0) {
-				for (int i = 0; i < ob_Arra.Length; i++) {
-					GameObject.Destroy (ob_Arra [i]);
+			GameObject[] oldQuestions = GameObject.FindGameObjectsWithTag ("questions");
+			if (oldQuestions.Length > 0) {
+				for (int i = 0; i < oldQuestions.Length; i++) {
+					GameObject.Destroy (oldQuestions [i]);
 				}
 			}
 		} else {
@@ -698,13 +698,13 @@ public class UIManager : MonoBehaviour {
 
 				// Clears the global flag only when every figure has finished, so Update stops
 				// scanning.
-				bool tagState = false;
+				bool anyRolling = false;
 				for (int i = 0; i < 6; i ++) {
 					if (rollStateArra [i]) {
-						tagState = true;
+						anyRolling = true;
 					}
 				}
-				rollState = tagState;
+				rollState = anyRolling;
 			} else {
 				if (numCount < 2) {
 					rolldata [index, 0] = rolldata [index, 0] + rolldata [index, 2];
@@ -738,11 +738,11 @@ public class UIManager : MonoBehaviour {
 			// The Schedule bar grows in width at a fixed height of 20. The other bars grow in
 			// height at a fixed width of 100.
 			if (type == "Schedule") {
-				mask2_m.sizeDelta = new Vector2 ((float)riskStart, 20f);
-				mask1_u.sizeDelta = new Vector2 ((float)riskEnd, 20f);
+				mask2_m.sizeDelta = new Vector2 (riskStart, 20f);
+				mask1_u.sizeDelta = new Vector2 (riskEnd, 20f);
 			} else {
-				mask2_m.sizeDelta = new Vector2 ((float)100f, (float)riskStart);
-				mask1_u.sizeDelta = new Vector2 ((float)100f, (float)riskEnd);
+				mask2_m.sizeDelta = new Vector2 (100f, riskStart);
+				mask1_u.sizeDelta = new Vector2 (100f, riskEnd);
 			}
 			mask2_m.SetAsFirstSibling ();
 			mask1_u.SetAsLastSibling ();
@@ -750,11 +750,11 @@ public class UIManager : MonoBehaviour {
 		} else {
 			
 			if (type == "Schedule") {
-				mask2_m.sizeDelta = new Vector2 ((float)riskEnd, 20f);
-				mask1_u.sizeDelta = new Vector2 ((float)riskStart, 20f);
+				mask2_m.sizeDelta = new Vector2 (riskEnd, 20f);
+				mask1_u.sizeDelta = new Vector2 (riskStart, 20f);
 			} else {
-				mask2_m.sizeDelta = new Vector2 ((float)100f, (float)riskEnd);
-				mask1_u.sizeDelta = new Vector2 ((float)100f,  (float)riskStart);
+				mask2_m.sizeDelta = new Vector2 (100f, riskEnd);
+				mask1_u.sizeDelta = new Vector2 (100f,  riskStart);
 			}
 			mask2_m.SetAsFirstSibling ();
 			mask1_u.SetAsLastSibling ();
@@ -973,10 +973,10 @@ public class UIManager : MonoBehaviour {
 			GameObject.FindGameObjectWithTag("BossUI").GetComponent<Animation>().Play("bossOutAnim");
 		}
 		//Clear Old Questions
-		GameObject[] ob_Arra = GameObject.FindGameObjectsWithTag ("questions");
-		if (ob_Arra.Length > 0) {
-			for (int i = 0; i < ob_Arra.Length; i++) {
-				GameObject.Destroy (ob_Arra [i]);
+		GameObject[] oldQuestions = GameObject.FindGameObjectsWithTag ("questions");
+		if (oldQuestions.Length > 0) {
+			for (int i = 0; i < oldQuestions.Length; i++) {
+				GameObject.Destroy (oldQuestions [i]);
 			}
 		}
 		if (GameObject.FindGameObjectWithTag ("QuestionUI")) {
@@ -1119,13 +1119,13 @@ public class UIManager : MonoBehaviour {
 	/// <param name="index">Index.</param>
 	public void ShowScenceButton (int index) {
 		for (int i = 1; i <= 3; i++) {
-			int m_Integer;
+			int m_State;
 			if (index == i) {
-				m_Integer = 2;
+				m_State = 2;
 			} else {
-				m_Integer = 1;
+				m_State = 1;
 			}
-			GameObject.Find ("Canvas/Gen/ScenceButton/Button" + i).GetComponent<Animator> ().SetInteger ("State", m_Integer);
+			GameObject.Find ("Canvas/Gen/ScenceButton/Button" + i).GetComponent<Animator> ().SetInteger ("State", m_State);
 		}
 	}
 	public void ShowBossQuestionAt(bool state)
