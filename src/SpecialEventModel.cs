@@ -53,7 +53,7 @@ public class SpecialEventModel : MonoBehaviour
         {
             SpecialEventBank.Clear();
         }
-        List<string[]> temp_StrList = new List<string[]>();
+        List<string[]> rows = new List<string[]>();
         TextAsset bindAsset = Resources.Load<TextAsset>(SpecialEventaPathName);
 
         if (!bindAsset)
@@ -63,66 +63,66 @@ public class SpecialEventModel : MonoBehaviour
         }
         // Only "\r\n" separates rows. A file saved with bare "\n" line endings arrives as a single
         // row, and after the two-row skip below no events load.
-        string[] line = bindAsset.text.Split(new string[] { "\r\n" }, System.StringSplitOptions.None);
-        for (int i = 0; i < line.Length; i++)//存入到列表中
+        string[] lines = bindAsset.text.Split(new string[] { "\r\n" }, System.StringSplitOptions.None);
+        for (int i = 0; i < lines.Length; i++)//存入到列表中
         {
-            temp_StrList.Add(line[i].Split(','));
+            rows.Add(lines[i].Split(','));
         }
 
         // Rows 0 and 1 are headers and are skipped. Any later row whose first cell is not an
         // integer, including a trailing empty line, is dropped silently.
-        for (int i = 2; i < temp_StrList.Count; i++)
+        for (int i = 2; i < rows.Count; i++)
         {
-            int templ;
-            if (int.TryParse(temp_StrList[i][0], out templ))//安全类型转换
+            int column;
+            if (int.TryParse(rows[i][0], out column))//安全类型转换
             {
-                SpecialEventSt temp_SpecialEvent;
-                temp_SpecialEvent.Index = templ;
-                templ = 1;
+                SpecialEventSt specialEvent;
+                specialEvent.Index = column;
+                column = 1;
 
                 // Columns are read by position: index, event type, question type, weight, stage,
                 // limit func, limit para, question, ans1, ans1 func, ans1 para, ans2, ans2 func,
                 // ans2 para. That is 14 cells. A short row throws IndexOutOfRangeException, and an
                 // unknown enum name makes Enum.Parse throw, which aborts loading of every row
                 // after it.
-                temp_SpecialEvent.EventType = (e_EventTypeE)System.Enum.Parse(typeof(e_EventTypeE), temp_StrList[i][templ]);
-                templ++;
-                temp_SpecialEvent.QuestionType = (QuestionModel.EventType)System.Enum.Parse(typeof(QuestionModel.EventType), temp_StrList[i][templ]);
-                templ++;
+                specialEvent.EventType = (e_EventTypeE)System.Enum.Parse(typeof(e_EventTypeE), rows[i][column]);
+                column++;
+                specialEvent.QuestionType = (QuestionModel.EventType)System.Enum.Parse(typeof(QuestionModel.EventType), rows[i][column]);
+                column++;
 
                 // float.Parse uses the current culture, so the decimal separator in the table must
                 // match it.
-                temp_SpecialEvent.Weight = (float)float.Parse(temp_StrList[i][templ]);
+                specialEvent.Weight = float.Parse(rows[i][column]);
 
-                templ++;
+                column++;
 
 
-                temp_SpecialEvent.LimitStage = (QuestionModel.Stage)System.Enum.Parse(typeof(QuestionModel.Stage), temp_StrList[i][templ]);
-                templ++;
-                temp_SpecialEvent.LimitFunc = temp_StrList[i][templ];
-                templ++;
-                temp_SpecialEvent.LimitFuncPara = temp_StrList[i][templ];
-                templ++;
-                temp_SpecialEvent.Question = temp_StrList[i][templ];
-                templ++;
-                temp_SpecialEvent.Ans1 = (string)temp_StrList[i][templ];
-                templ++;
-                temp_SpecialEvent.Ans1Func = temp_StrList[i][templ];
-                templ++;
-                temp_SpecialEvent.Ans1FuncPara = temp_StrList[i][templ];
-                templ++;
-                temp_SpecialEvent.Ans2 = (string)temp_StrList[i][templ];
-                templ++;
-                temp_SpecialEvent.Ans2Func = temp_StrList[i][templ];
-                templ++;
-                temp_SpecialEvent.Ans2FuncPara = temp_StrList[i][templ];
-                templ++;
+                specialEvent.LimitStage = (QuestionModel.Stage)System.Enum.Parse(typeof(QuestionModel.Stage), rows[i][column]);
+                column++;
+                specialEvent.LimitFunc = rows[i][column];
+                column++;
+                specialEvent.LimitFuncPara = rows[i][column];
+                column++;
+                specialEvent.Question = rows[i][column];
+                column++;
+                specialEvent.Ans1 = rows[i][column];
+                column++;
+                specialEvent.Ans1Func = rows[i][column];
+                column++;
+                specialEvent.Ans1FuncPara = rows[i][column];
+                column++;
+                specialEvent.Ans2 = rows[i][column];
+                column++;
+                specialEvent.Ans2Func = rows[i][column];
+                column++;
+                specialEvent.Ans2FuncPara = rows[i][column];
+                column++;
                 
                 if (debugOpen == true)
                 {
-                    Debug.Log("SpecialEventBank index = " + temp_SpecialEvent.Index);
+                    Debug.Log("SpecialEventBank index = " + specialEvent.Index);
                 }
-                SpecialEventBank.Add(temp_SpecialEvent);
+                SpecialEventBank.Add(specialEvent);
 
             }
         }
@@ -202,13 +202,13 @@ public class SpecialEventModel : MonoBehaviour
         // Answer functions are resolved the same way as limit functions. They must be public
         // static and take (int, string). m_Ans is passed as the first argument; _SETemp is not
         // used.
-        System.Reflection.MethodInfo limitMethodInfo = aType.GetMethod(m_AnsFunc);
-        if (limitMethodInfo == null)
+        System.Reflection.MethodInfo ansMethodInfo = aType.GetMethod(m_AnsFunc);
+        if (ansMethodInfo == null)
         {
             Debug.Log("Func " + m_AnsFunc + " Not Found");
             return;
         }
-        limitMethodInfo.Invoke(null, new object[] { m_Ans,m_AnsFuncPara});
+        ansMethodInfo.Invoke(null, new object[] { m_Ans,m_AnsFuncPara});
     }
     public SpecialEventSt GetSEByIndex(int m_Index)
     {
