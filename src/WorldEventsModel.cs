@@ -105,20 +105,20 @@ public class WorldEventsModel : MonoBehaviour
         }
 
         List<string[]> CsvList = new List<string[]>();
-            TextAsset QuestionsCsvTxt = Resources.Load<TextAsset>(WorldEventsDataPathName);
-            if (QuestionsCsvTxt == null)
+            TextAsset csvAsset = Resources.Load<TextAsset>(WorldEventsDataPathName);
+            if (csvAsset == null)
             {
                 Debug.Log("QuestionBank file open failed");
                 return;
             }
             // Only "\r\n" breaks lines, so a table saved with bare "\n" endings reads as a single
             // row and yields no events.
-            string[] QuestionLine = QuestionsCsvTxt.text.Split(new string[] { "\r\n" }, StringSplitOptions.None);
-            for (int i = 0; i < QuestionLine.Length; i++)
+            string[] csvLines = csvAsset.text.Split(new string[] { "\r\n" }, StringSplitOptions.None);
+            for (int i = 0; i < csvLines.Length; i++)
             {
                 // Fields are split on every comma with no quote handling, so a comma inside dialog
                 // or answer text shifts all later columns.
-                CsvList.Add(QuestionLine[i].Split(','));
+                CsvList.Add(csvLines[i].Split(','));
             }
 
         /*  创建所有题目信息  */
@@ -275,7 +275,7 @@ public class WorldEventsModel : MonoBehaviour
     /// </summary>
     public List<WorldEventsSt> LookUpWorldEvents(PersonModel.PersonSt Person)
     {
-        List<WorldEventsModel.WorldEventsSt> tempBank = new List<WorldEventsModel.WorldEventsSt>();
+        List<WorldEventsModel.WorldEventsSt> matches = new List<WorldEventsModel.WorldEventsSt>();
         bool meetRequest = true;
         foreach (WorldEventsModel.WorldEventsSt Event in WorldEventsBank)
         {
@@ -406,9 +406,9 @@ public class WorldEventsModel : MonoBehaviour
                 }
             }
             if(meetRequest)
-                tempBank.Add(Event);
+                matches.Add(Event);
         }
-        return tempBank;
+        return matches;
     }
 
     /// <summary>
@@ -417,7 +417,7 @@ public class WorldEventsModel : MonoBehaviour
     /// </summary>
     public List<WorldEventsModel.WorldEventsSt> LookUpLoopWorldEvents(PersonModel.PersonSt Person)
     {
-        List<WorldEventsModel.WorldEventsSt> tempBank = new List<WorldEventsModel.WorldEventsSt>();
+        List<WorldEventsModel.WorldEventsSt> matches = new List<WorldEventsModel.WorldEventsSt>();
         bool meetRequest = true;
         foreach (WorldEventsModel.WorldEventsSt Event in WorldEventsBank)
         {
@@ -554,9 +554,9 @@ public class WorldEventsModel : MonoBehaviour
             }
 
             if (meetRequest)
-                tempBank.Add(Event);
+                matches.Add(Event);
         }
-        return tempBank;
+        return matches;
     }
 
     /// <summary>
@@ -656,9 +656,7 @@ public class WorldEventsModel : MonoBehaviour
 
     public string ReplaceStr(string m_String, string m_GoalStr, string m_RepStr)
     {
-        string result = m_String;
-        result = result.Replace(m_GoalStr, m_RepStr);
-        return result;
+        return m_String.Replace(m_GoalStr, m_RepStr);
     }
 
     public WorldEventsSt GetEventByIndex(int EventIndex)
@@ -667,8 +665,7 @@ public class WorldEventsModel : MonoBehaviour
         // with person index 0.
         if(EventIndex > 50000)
         {
-            WorldEventsSt result = SpecialEventModel.instance.SEToWorldEvent(SpecialEventModel.instance.GetSEByIndex(EventIndex),0);
-            return result;
+            return SpecialEventModel.instance.SEToWorldEvent(SpecialEventModel.instance.GetSEByIndex(EventIndex),0);
         }
         // If no event has this index, Find returns a default struct: index 0 and null lists and
         // strings.
