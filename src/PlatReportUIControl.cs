@@ -249,19 +249,19 @@ public class PlatReportUIControl : MonoBehaviour
     public QuestionModel.PlatDataSt InitPlatData(QuestionModel.PlatDataSt m_PlatData)
     {
         QuestionModel.PlatDataSt data = m_PlatData;
-        PlatStanddata STANDDATA = GetPlatStandData(data.PlatName);
+        PlatStanddata standData = GetPlatStandData(data.PlatName);
         float MarketingIntensity = QuestionModel.currentData[6] / 15;
         // Marketing intensity is capped at 30, so the DNU and ARPU boost is at most ×1.3.
         MarketingIntensity = (MarketingIntensity > 30 ? 30 : MarketingIntensity);
 
         // Reputation raises new users and lowers ARPU by the same half-percentage. For example, a
         // value of 20 gives ×1.1 and ×0.9.
-        float CompanyReputation1 = 1 + QuestionModel.currentData[4] / 2 / 100;
-        float CompanyReputation2 = 1 - QuestionModel.currentData[4] / 2 / 100;
+        float reputationUserFactor = 1 + QuestionModel.currentData[4] / 2 / 100;
+        float reputationArpuFactor = 1 - QuestionModel.currentData[4] / 2 / 100;
 
-        float currDNUStand = QuestionModel.instance.DNUStand * STANDDATA.ratio[m_PlatData.Level] * ((100 + MarketingIntensity) / 100)
-            * QuestionModel.instance.GameScaleData[(int)QuestionModel.instance.gameScale].ParaG * CompanyReputation1;
-        float currARPUStand = QuestionModel.instance.ARPUStand * ((100 + MarketingIntensity) / 100) * CompanyReputation2;
+        float currDNUStand = QuestionModel.instance.DNUStand * standData.ratio[m_PlatData.Level] * ((100 + MarketingIntensity) / 100)
+            * QuestionModel.instance.GameScaleData[(int)QuestionModel.instance.gameScale].ParaG * reputationUserFactor;
+        float currARPUStand = QuestionModel.instance.ARPUStand * ((100 + MarketingIntensity) / 100) * reputationArpuFactor;
 
         float dnu = currDNUStand * GameManage.instance.reportUnit * 3;
         float ClienteleStableCoefficient =100- QuestionModel.currentData[4];
@@ -278,9 +278,8 @@ public class PlatReportUIControl : MonoBehaviour
         // Division share of them. For example, 0.5 of 2,000,000 gives 1,000,000.
         data.Bills = data.Player * currARPUStand * GameManage.instance.reportUnit * 3;
         data.Income = data.Bills * m_PlatData.Division;
-        float Bug = 8;
         // Every report adds 8 bugs on top of the stored count.
-        data.Bug = m_PlatData.Bug + Bug;
+        data.Bug = m_PlatData.Bug + 8;
         data.isSolveBug = false;
         data.isAdvert = false;
         return data;
@@ -383,14 +382,14 @@ public class PlatReportUIControl : MonoBehaviour
         Panel.transform.SetAsLastSibling();
         // The self handlers ignore this argument. An empty value only fills the shared listener
         // signature.
-        m_PlatData m_temPlatData = new m_PlatData();
+        m_PlatData emptyPlatData = new m_PlatData();
         //设置数据
         SetSelfData(Panel, m_SelfData);
         SetButtonState(Panel, 1, m_SelfData.CurrSelfData.isSolveBug);//按钮样式更换
         // The self buttons use the SelfData field directly and do not use the captured argument.
-        AddButtonLis(Panel, 1, OnSelfSolve, m_temPlatData);//添加按钮监听(属性随实例化改变，这里写了)
+        AddButtonLis(Panel, 1, OnSelfSolve, emptyPlatData);//添加按钮监听(属性随实例化改变，这里写了)
         SetButtonState(Panel, 2, m_SelfData.CurrSelfData.isReward);//按钮样式更换
-        AddButtonLis(Panel, 2, OnReward, m_temPlatData);//添加按钮监听(属性随实例化改变，这里写了)
+        AddButtonLis(Panel, 2, OnReward, emptyPlatData);//添加按钮监听(属性随实例化改变，这里写了)
         SetMorale(Panel, 1, 0);//没有士气值的时候，隐藏士气图标
         SetMorale(Panel, 2, 0);//没有士气值的时候，隐藏士气图标
     }
