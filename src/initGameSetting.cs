@@ -9,12 +9,12 @@ public class initGameSetting : MonoBehaviour
     {
         // Scales the canvas to fit a 720×1280 design; the smaller ratio keeps it all on screen,
         // e.g. 1080×1920 gives 1.5.
-        float Height = Screen.height / 1280f;
-        float Width = Screen.width / 720f;
+        float heightScale = Screen.height / 1280f;
+        float widthScale = Screen.width / 720f;
 
         Debug.Log(string.Format("Screen Height: {0},  Screen Width: {1}", Screen.height, Screen.width));
 
-        float rate = Height > Width ? Width : Height;
+        float rate = heightScale > widthScale ? widthScale : heightScale;
 
         GetComponent<RectTransform>().localScale = new Vector3(rate, rate, 1);
 
