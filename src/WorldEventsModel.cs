@@ -230,11 +230,11 @@ public class WorldEventsModel : MonoBehaviour
                 m_WorldEvents.preQuestions = new List<QuestionModel.tiggerType>();
                 for (int j = 0; j < preNum; j++)
                 {
-                    QuestionModel.tiggerType tempTigger;
-                    tempTigger = new QuestionModel.tiggerType();
-                    tempTigger.index = int.Parse(CsvList[i][num]);
-                    tempTigger.week = int.Parse(CsvList[i][num + 1]);
-                    m_WorldEvents.preQuestions.Add(tempTigger);
+                    QuestionModel.tiggerType trigger;
+                    trigger = new QuestionModel.tiggerType();
+                    trigger.index = int.Parse(CsvList[i][num]);
+                    trigger.week = int.Parse(CsvList[i][num + 1]);
+                    m_WorldEvents.preQuestions.Add(trigger);
                     num += 2;
                 }
                 preNum = int.Parse(CsvList[i][num]);
@@ -242,11 +242,11 @@ public class WorldEventsModel : MonoBehaviour
                 m_WorldEvents.repelQuestions = new List<QuestionModel.tiggerType>();
                 for (int j = 0; j < preNum; j++)
                 {
-                    QuestionModel.tiggerType tempTigger;
-                    tempTigger = new QuestionModel.tiggerType();
-                    tempTigger.index = int.Parse(CsvList[i][num]);
-                    tempTigger.week = int.Parse(CsvList[i][num + 1]);
-                    m_WorldEvents.repelQuestions.Add(tempTigger);
+                    QuestionModel.tiggerType trigger;
+                    trigger = new QuestionModel.tiggerType();
+                    trigger.index = int.Parse(CsvList[i][num]);
+                    trigger.week = int.Parse(CsvList[i][num + 1]);
+                    m_WorldEvents.repelQuestions.Add(trigger);
                     num += 2;
                 }
                 preNum = int.Parse(CsvList[i][num]);
@@ -254,11 +254,11 @@ public class WorldEventsModel : MonoBehaviour
                 m_WorldEvents.paraPreQuestions = new List<QuestionModel.tiggerType>();
                 for (int j = 0; j < preNum; j++)
                 {
-                    QuestionModel.tiggerType tempTigger;
-                    tempTigger = new QuestionModel.tiggerType();
-                    tempTigger.index = int.Parse(CsvList[i][num]);
-                    tempTigger.week = int.Parse(CsvList[i][num + 1]);
-                    m_WorldEvents.paraPreQuestions.Add(tempTigger);
+                    QuestionModel.tiggerType trigger;
+                    trigger = new QuestionModel.tiggerType();
+                    trigger.index = int.Parse(CsvList[i][num]);
+                    trigger.week = int.Parse(CsvList[i][num + 1]);
+                    m_WorldEvents.paraPreQuestions.Add(trigger);
                     num += 2;
                 }
                 if (createNewBank) Debug.Log("WorldEventBank index : " + m_WorldEvents.index);
