@@ -78,17 +78,17 @@ public class PersonDialogueControl : MonoBehaviour
         }
         else if (Person.EventHisList[Person.EventHisList.Count - 1].EventIndex < 0)    //上个是装逼开始
         {
-            WorldEventsModel.WorldEventsSt a = WorldEventsModel.instance.GetWorldEvent(CurrPerson);
-            if (a.index > 0)
+            WorldEventsModel.WorldEventsSt WorldEvent = WorldEventsModel.instance.GetWorldEvent(CurrPerson);
+            if (WorldEvent.index > 0)
             {
                 // The placeholder must be removed before the new entry is added, so that the last
                 // element is still the open event that OnAns overwrites.
                 Person.EventHisList.RemoveAt(Person.EventHisList.Count - 1);       //删掉上一个轮空的Empty
 
-                CurrWorldEvent = a;
+                CurrWorldEvent = WorldEvent;
                 PersonModel.EventHisSt TempCurrEvent = new PersonModel.EventHisSt();
                 TempCurrEvent.Answer = 0;
-                TempCurrEvent.EventIndex = a.index;
+                TempCurrEvent.EventIndex = WorldEvent.index;
                 TempCurrEvent.WorldTime = GameManage.instance.GetWorldTime();
                 CurrEvent = TempCurrEvent;
                 CurrPerson.EventHisList.Add(CurrEvent);
@@ -101,11 +101,11 @@ public class PersonDialogueControl : MonoBehaviour
 
     public void GetNewEvent()             //增加新时间
     {
-        WorldEventsModel.WorldEventsSt a = WorldEventsModel.instance.GetWorldEvent(CurrPerson);
-        CurrWorldEvent = a;
+        WorldEventsModel.WorldEventsSt WorldEvent = WorldEventsModel.instance.GetWorldEvent(CurrPerson);
+        CurrWorldEvent = WorldEvent;
         PersonModel.EventHisSt TempCurrEvent = new PersonModel.EventHisSt();
         TempCurrEvent.Answer = 0;
-        TempCurrEvent.EventIndex = a.index;
+        TempCurrEvent.EventIndex = WorldEvent.index;
         TempCurrEvent.WorldTime = GameManage.instance.GetWorldTime();
         CurrEvent = TempCurrEvent;
         CurrPerson.EventHisList.Add(CurrEvent);
@@ -113,11 +113,11 @@ public class PersonDialogueControl : MonoBehaviour
 
     public void GetEmptyEvent()             //增加空事情
     {
-        WorldEventsModel.WorldEventsSt a = WorldEventsModel.instance.GetEventByIndex(-1);
-        CurrWorldEvent = a;
+        WorldEventsModel.WorldEventsSt EmptyEvent = WorldEventsModel.instance.GetEventByIndex(-1);
+        CurrWorldEvent = EmptyEvent;
         PersonModel.EventHisSt TempCurrEvent = new PersonModel.EventHisSt();
         TempCurrEvent.Answer = 0;
-        TempCurrEvent.EventIndex = a.index;
+        TempCurrEvent.EventIndex = EmptyEvent.index;
         TempCurrEvent.WorldTime = GameManage.instance.GetWorldTime();
         CurrEvent = TempCurrEvent;
         CurrPerson.EventHisList.Add(CurrEvent);
@@ -129,10 +129,10 @@ public class PersonDialogueControl : MonoBehaviour
     /// </summary>
     public void ShowPersonData(float[] Data)
     {
-        float TemW = 80;
-        GameObject.Find("Canvas/Gen/PersonDialog/back/Capa/BarPanel/BarMask").GetComponent<RectTransform>().sizeDelta = new Vector2(Data[0] / PersonModel.instance.CapaMax * TemW, 7.4f);
-        GameObject.Find("Canvas/Gen/PersonDialog/back/Favor/BarPanel/BarMask").GetComponent<RectTransform>().sizeDelta = new Vector2(Data[2] / PersonModel.instance.FavorMax * TemW, 7.4f);
-        GameObject.Find("Canvas/Gen/PersonDialog/back/Morale/BarPanel/BarMask").GetComponent<RectTransform>().sizeDelta = new Vector2(Data[1] / PersonModel.instance.MoraleMax * TemW, 7.4f);
+        float BarWidth = 80;
+        GameObject.Find("Canvas/Gen/PersonDialog/back/Capa/BarPanel/BarMask").GetComponent<RectTransform>().sizeDelta = new Vector2(Data[0] / PersonModel.instance.CapaMax * BarWidth, 7.4f);
+        GameObject.Find("Canvas/Gen/PersonDialog/back/Favor/BarPanel/BarMask").GetComponent<RectTransform>().sizeDelta = new Vector2(Data[2] / PersonModel.instance.FavorMax * BarWidth, 7.4f);
+        GameObject.Find("Canvas/Gen/PersonDialog/back/Morale/BarPanel/BarMask").GetComponent<RectTransform>().sizeDelta = new Vector2(Data[1] / PersonModel.instance.MoraleMax * BarWidth, 7.4f);
     }
 
     /// <summary>
@@ -246,8 +246,8 @@ public class PersonDialogueControl : MonoBehaviour
         // Any "no new" markers are removed once a real boss reply is added below them.
         if (GameObject.FindGameObjectWithTag("NoNewDialog"))
         {
-            GameObject [] a = GameObject.FindGameObjectsWithTag("NoNewDialog");
-            foreach(GameObject g in a)
+            GameObject [] NoNewDialogs = GameObject.FindGameObjectsWithTag("NoNewDialog");
+            foreach(GameObject g in NoNewDialogs)
             {
                 Destroy(g);
             }
@@ -381,8 +381,8 @@ public class PersonDialogueControl : MonoBehaviour
     /// </summary>
     public void SetDialoguePanelSize()
     {
-        float Temheigth = DialogHeight > 566 ? DialogHeight + 40 : 566;
-        GameObject.Find("Canvas/Gen/PersonDialog/back/DialoguePanel/mask/DialoguePanel").GetComponent<RectTransform>().sizeDelta = new Vector2(518, Temheigth);
+        float PanelHeight = DialogHeight > 566 ? DialogHeight + 40 : 566;
+        GameObject.Find("Canvas/Gen/PersonDialog/back/DialoguePanel/mask/DialoguePanel").GetComponent<RectTransform>().sizeDelta = new Vector2(518, PanelHeight);
         // The scroll to the bottom is delayed slightly so the layout can apply the new size first.
         Invoke("SetBarToFoot", 0.05f);
         foreach (DialogPos n in DialogPosList)
@@ -405,9 +405,9 @@ public class PersonDialogueControl : MonoBehaviour
     /// </summary>
     public float CountTextRow(string text, int WordSize, float Weight)
     {
-        int RowC = Mathf.FloorToInt(Weight / WordSize);
-        int TextRow = Mathf.FloorToInt(text.Length / RowC);
-        if (text.Length % RowC > 0)
+        int CharsPerRow = Mathf.FloorToInt(Weight / WordSize);
+        int TextRow = Mathf.FloorToInt(text.Length / CharsPerRow);
+        if (text.Length % CharsPerRow > 0)
         {
             TextRow++;
         }
@@ -566,10 +566,10 @@ public class PersonDialogueControl : MonoBehaviour
     {
         UIManager.instance.PlayOnButtonAudio();
         SavePersonData();
-        GameObject ET = GameObject.FindGameObjectWithTag("EmployeeUI");
-        if (ET)
+        GameObject EmployeeUI = GameObject.FindGameObjectWithTag("EmployeeUI");
+        if (EmployeeUI)
         {
-            ET.GetComponent<EmployeeUIControl>().RefOneEmployState(CurrPerson);
+            EmployeeUI.GetComponent<EmployeeUIControl>().RefOneEmployState(CurrPerson);
         }
         GetComponent<Animation>().Play("UIOutAnim");
     }
@@ -615,8 +615,8 @@ public class PersonDialogueControl : MonoBehaviour
     {
         QuestionModel.EmploySt newEm = new QuestionModel.EmploySt();
         newEm.PersonIndex = int.Parse(CallBackParaTemp);
-        string a = PersonModel.instance.GetPersonByIndex(int.Parse(CallBackParaTemp)).name;
-        Debug.Log("新入职员工："+a);
+        string PersonName = PersonModel.instance.GetPersonByIndex(int.Parse(CallBackParaTemp)).name;
+        Debug.Log("新入职员工："+PersonName);
         QuestionModel.instance.EmployIndex++;
         newEm.employIndex = QuestionModel.instance.EmployIndex;
         QuestionModel.instance.employList.Add(newEm);
@@ -628,7 +628,7 @@ public class PersonDialogueControl : MonoBehaviour
     /// </summary>
     public void GetFinanc()
     {
-        float TemGet = QuestionModel.instance.FinancRes();
-        QuestionModel.instance.changeOneData("self", TemGet * .9f, 1, false);
+        float FinancingResult = QuestionModel.instance.FinancRes();
+        QuestionModel.instance.changeOneData("self", FinancingResult * .9f, 1, false);
     }
 }
