@@ -283,7 +283,7 @@ public class EmployeeUIControl : MonoBehaviour
     private PersonModel.PersonSt RandOneEmployeeState(EmployInsSt employObj)
     {
         PersonModel.PersonSt person = PersonM.GetPersonByIndex(employObj.employ.PersonIndex);
-        GameObject temp = employObj.employIns;
+        GameObject seat = employObj.employIns;
 
         GameObject employImg = employObj.employIns.transform.Find("Role/role").gameObject;
 
@@ -294,8 +294,8 @@ public class EmployeeUIControl : MonoBehaviour
             || person.EventHisList[person.EventHisList.Count - 1].Answer != 0)
         {
             // A world event with a positive index takes priority over the moods.
-            WorldEventsModel.WorldEventsSt temp3 = WorldEventsModel.instance.GetWorldEvent(person);
-            if (temp3.index > 0)
+            WorldEventsModel.WorldEventsSt worldEvent = WorldEventsModel.instance.GetWorldEvent(person);
+            if (worldEvent.index > 0)
             {
                 // An unanswered mood entry at the end is replaced, not stacked, so at most one
                 // pending mood stays last.
@@ -312,13 +312,13 @@ public class EmployeeUIControl : MonoBehaviour
 
                 PersonModel.EventHisSt tempSt2 = new PersonModel.EventHisSt();
                 tempSt2.Answer = 0;
-                tempSt2.EventIndex = temp3.index;
+                tempSt2.EventIndex = worldEvent.index;
                 tempSt2.WorldTime = GameManage.instance.GetWorldTime();
                 person.EventHisList.Add(tempSt2);
 
                 // The listeners are cleared first so the seat keeps a single click handler.
-                temp.GetComponent<Button>().onClick.RemoveAllListeners();
-                temp.GetComponent<Button>().onClick.AddListener(() =>
+                seat.GetComponent<Button>().onClick.RemoveAllListeners();
+                seat.GetComponent<Button>().onClick.AddListener(() =>
                 {
                     ShowEmployeeRecordUI(employObj.employ);
                 });
@@ -345,8 +345,8 @@ public class EmployeeUIControl : MonoBehaviour
                 Tired = Tired > 10 ? Tired : 10;
                 Tired = Tired > 100 ? 100 : Tired;
                 
-                float HNT = Happy + Nothing + Tired;
-                float rand = UnityEngine.Random.Range(0.0f, HNT);
+                float totalWeight = Happy + Nothing + Tired;
+                float rand = UnityEngine.Random.Range(0.0f, totalWeight);
 
                 if (rand < Happy)
                 {
@@ -362,15 +362,15 @@ public class EmployeeUIControl : MonoBehaviour
                         }
                     }
 
-                    WorldEventsModel.WorldEventsSt temp2 = WorldEventsModel.instance.GetEventByIndex(-2);
+                    WorldEventsModel.WorldEventsSt moodEvent = WorldEventsModel.instance.GetEventByIndex(-2);
                     PersonModel.EventHisSt tempSt1 = new PersonModel.EventHisSt();
                     tempSt1.Answer = 0;
-                    tempSt1.EventIndex = temp2.index;
+                    tempSt1.EventIndex = moodEvent.index;
                     tempSt1.WorldTime = GameManage.instance.GetWorldTime();
                     person.EventHisList.Add(tempSt1);
 
-                    temp.GetComponent<Button>().onClick.RemoveAllListeners();
-                    temp.GetComponent<Button>().onClick.AddListener(() =>
+                    seat.GetComponent<Button>().onClick.RemoveAllListeners();
+                    seat.GetComponent<Button>().onClick.AddListener(() =>
                     {
                         ShowEmployeeRecordUI(employObj.employ);
                         UIManager.instance.ShowPersonDialogue(person);
@@ -393,15 +393,15 @@ public class EmployeeUIControl : MonoBehaviour
                         }
                     }
 
-                    WorldEventsModel.WorldEventsSt temp2 = WorldEventsModel.instance.GetEventByIndex(-1);
+                    WorldEventsModel.WorldEventsSt moodEvent = WorldEventsModel.instance.GetEventByIndex(-1);
                     PersonModel.EventHisSt tempSt1 = new PersonModel.EventHisSt();
                     tempSt1.Answer = 0;
-                    tempSt1.EventIndex = temp2.index;
+                    tempSt1.EventIndex = moodEvent.index;
                     tempSt1.WorldTime = GameManage.instance.GetWorldTime();
                     person.EventHisList.Add(tempSt1);
 
-                    temp.GetComponent<Button>().onClick.RemoveAllListeners();
-                    temp.GetComponent<Button>().onClick.AddListener(() =>
+                    seat.GetComponent<Button>().onClick.RemoveAllListeners();
+                    seat.GetComponent<Button>().onClick.AddListener(() =>
                     {
                         ShowEmployeeRecordUI(employObj.employ);
                     });
@@ -423,15 +423,15 @@ public class EmployeeUIControl : MonoBehaviour
                         }
                     }
 
-                    WorldEventsModel.WorldEventsSt temp2 = WorldEventsModel.instance.GetEventByIndex(-3);
+                    WorldEventsModel.WorldEventsSt moodEvent = WorldEventsModel.instance.GetEventByIndex(-3);
                     PersonModel.EventHisSt tempSt1 = new PersonModel.EventHisSt();
                     tempSt1.Answer = 0;
                     tempSt1.EventIndex = -3;
                     tempSt1.WorldTime = GameManage.instance.GetWorldTime();
                     person.EventHisList.Add(tempSt1);
 
-                    temp.GetComponent<Button>().onClick.RemoveAllListeners();
-                    temp.GetComponent<Button>().onClick.AddListener(() =>
+                    seat.GetComponent<Button>().onClick.RemoveAllListeners();
+                    seat.GetComponent<Button>().onClick.AddListener(() =>
                     {
                         ShowEmployeeRecordUI(employObj.employ);
                         UIManager.instance.ShowPersonDialogue(person);
