@@ -147,50 +147,50 @@ public class PersonModel : MonoBehaviour {
 	public PersonSt GetPersonByIndex(int m_index){
 		// If no record matches, Find returns default(PersonSt): index 0, a null name and a null
 		// Data. Callers can't tell that apart from a real record with index 0.
-		PersonSt FindUser = PersonBank.Find(delegate(PersonSt Person) {	        
+		PersonSt FoundPerson = PersonBank.Find(delegate(PersonSt Person) {	        
 	        if (Person.index == m_index) {
 	            return true;
 	        }
 	        return false;
 		});	
-		return FindUser;		
+		return FoundPerson;		
 	}
 	//获取指定名字
 	public PersonSt GetPersonByName(string m_name){
-		PersonSt FindUser = PersonBank.Find(delegate(PersonSt Person) {	        
+		PersonSt FoundPerson = PersonBank.Find(delegate(PersonSt Person) {	        
 	        if (Person.name == m_name) {
 	            return true;
 	        }
 	        return false;
 		});	
-		return FindUser;		
+		return FoundPerson;		
 	}
 	public int GetIndexByName(string m_name){
-		PersonSt FindUser = PersonBank.Find(delegate(PersonSt Person) {	        
+		PersonSt FoundPerson = PersonBank.Find(delegate(PersonSt Person) {	        
 	        if (Person.name == m_name) {
 	            return true;
 	        }
 	        return false;
 		});
 		// An unknown name gives 0, which is indistinguishable from a real index of 0.
-		return FindUser.index;
+		return FoundPerson.index;
 	}
 	public PersonSt GetRandPerson(){
-		PersonSt FindUser = new PersonSt();
+		PersonSt PasserBy = new PersonSt();
 		// An index of -1 marks a generated passer-by that is not in PersonBank, so
 		// ChangePersonData never matches it.
-		FindUser.index = -1;
-		FindUser.profession = vocation.other;
-		FindUser.roleTitle = string.Empty;
-		FindUser.name = "路人";
-		FindUser.image = RoleModel.instance.GetRandomRoleIndex();
-		FindUser.Data = new float[PersonDataCount];
-		FindUser.Data[0] = 0;	//Capa
-		FindUser.Data[1] = 0;	//Morale
-		FindUser.Data[2] = 0;	//Favor
-		FindUser.Data[3] = 0;	//cost
-		FindUser.EventHisList = new List<EventHisSt>();
-		return FindUser;		
+		PasserBy.index = -1;
+		PasserBy.profession = vocation.other;
+		PasserBy.roleTitle = string.Empty;
+		PasserBy.name = "路人";
+		PasserBy.image = RoleModel.instance.GetRandomRoleIndex();
+		PasserBy.Data = new float[PersonDataCount];
+		PasserBy.Data[0] = 0;	//Capa
+		PasserBy.Data[1] = 0;	//Morale
+		PasserBy.Data[2] = 0;	//Favor
+		PasserBy.Data[3] = 0;	//cost
+		PasserBy.EventHisList = new List<EventHisSt>();
+		return PasserBy;		
 	}
 
 //每个角色的移动路径设置(点，每个点的activity)
@@ -228,17 +228,17 @@ public class PersonModel : MonoBehaviour {
 				newM.postionlist = new List<Vector2>();
 				newM.ActionList = new List<PersonAction>();
 
-				outInt = 3;
+				int column = 3;
 				// The action after each point is stored at the same position in ActionList, so
 				// postionlist and ActionList always have equal length.
 				for(int j = 0; j < postionCount; j++){							
 					newM.postionlist.Add(new Vector2(
-						float.Parse(strline[i][outInt]),
-						float.Parse(strline[i][outInt+1])
+						float.Parse(strline[i][column]),
+						float.Parse(strline[i][column+1])
 					));
-					outInt += 2;
-					newM.ActionList.Add((PersonAction)System.Enum.Parse(typeof(PersonAction), strline[i][outInt]));
-					outInt ++;
+					column += 2;
+					newM.ActionList.Add((PersonAction)System.Enum.Parse(typeof(PersonAction), strline[i][column]));
+					column ++;
 				}
 				movePathBank.Add(newM);
 			}
@@ -249,13 +249,13 @@ public class PersonModel : MonoBehaviour {
 	}
 	//获取指定移动路径
 	public moveInfo GetMoveInfoByIndex(int m_index){
-		moveInfo FindUser = movePathBank.Find(delegate(moveInfo movePath) {	        
+		moveInfo FoundPath = movePathBank.Find(delegate(moveInfo movePath) {	        
 	        if (movePath.index == m_index) {
 	            return true;
 	        }
 	        return false;
 		});	
-		return FindUser;		
+		return FoundPath;		
 	}
 	//获取随机离场路径
 	public moveInfo GetRandMoveInfo(){		
