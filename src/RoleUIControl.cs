@@ -32,9 +32,7 @@ public class RoleUIControl : MonoBehaviour
     /// <param name="index">形象编号</param>
     public void ShowImageByIndex(int index)
     {
-        RoleModel.ImageGroup tempImage = GameObject.Find("questionModel").GetComponent<RoleModel>().GetNature(index);
-
-        ShowImage(tempImage);
+        ShowImage(GameObject.Find("questionModel").GetComponent<RoleModel>().GetNature(index));
 
         // Each newly shown avatar starts in the default pose.
         ShowRoleStateAnim(RoleState.Def);
@@ -52,7 +50,7 @@ public class RoleUIControl : MonoBehaviour
             string currImageStr = ((RoleModel.RoleImage)i).ToString();
 
             // Child objects must be named after the RoleImage members.
-            Transform objimg = this.transform.Find(string.Format("{0}", currImageStr));
+            Transform objimg = this.transform.Find(currImageStr);
             if (m_ImageGroup.Images[i].Index > 0)
             {
                 objimg.GetComponent<Image>().sprite = Resources.Load("RoleImage/" + currImageStr + " (" + m_ImageGroup.Images[i].Index.ToString() + ")", typeof(Sprite)) as Sprite;
@@ -75,7 +73,7 @@ public class RoleUIControl : MonoBehaviour
         {
             string currImageStr = ((RoleModel.RoleImage)i).ToString();
 
-            Transform objimg = this.transform.Find(string.Format("{0}", currImageStr));
+            Transform objimg = this.transform.Find(currImageStr);
             objimg.GetComponent<Image>().sprite = Empty;
             objimg.localPosition = new Vector3(0f, 0f, 0f);
         }
