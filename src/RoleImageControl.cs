@@ -29,7 +29,7 @@ public class RoleImageControl : MonoBehaviour
 
     private UIManager uim;
 
-    public ImageGroup[] Images = new ImageGroup[7];
+    public ImageGroup[] Images = new ImageGroup[RoleModel.ImageNum];
 
 
     // Use this for initialization
