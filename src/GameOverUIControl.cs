@@ -22,13 +22,13 @@ public class GameOverUIControl : MonoBehaviour
 
     private float LongProfit;
 
-    private int index;
+    private int barIndex;
 
     private float gameTime;
 
     private float lastTime;
 
-    private float max;
+    private float chartMax;
 
 
     // Use this for initialization
@@ -48,19 +48,19 @@ public class GameOverUIControl : MonoBehaviour
     {
         gameTime += Time.deltaTime;
         // Adds one bar about every 0.1 s, only up to the share of 104 weeks actually played: with
-        // weekCurr at half of gameDura, bars stop at index 52.
-        if (gameTime - lastTime > 0.1f && index < Mathf.FloorToInt(gameM.weekCurr / QuestionModel.gameDura * 104) && index < 104)
+        // weekCurr at half of gameDura, bars stop at barIndex 52.
+        if (gameTime - lastTime > 0.1f && barIndex < Mathf.FloorToInt(gameM.weekCurr / QuestionModel.gameDura * 104) && barIndex < 104)
         {
-            // Bar height is scaled against max, so a week equal to max reaches 250 units; the
+            // Bar height is scaled against chartMax, so a week equal to chartMax reaches 250 units; the
             // width is fixed at 2.
-            transform.Find(string.Format("blackPanel/histogramPanel/histograms/dauPanel ({0})/dau", index)).GetComponent<RectTransform>().sizeDelta =
-                new Vector2(2, questionM.dauEveryWeek[index] / max * 250);
-            index++;
+            transform.Find(string.Format("blackPanel/histogramPanel/histograms/dauPanel ({0})/dau", barIndex)).GetComponent<RectTransform>().sizeDelta =
+                new Vector2(2, questionM.dauEveryWeek[barIndex] / chartMax * 250);
+            barIndex++;
             lastTime = gameTime;
         }
         // Stops the chart sound once the last bar for the played span is reached; this runs every
         // frame after that, not just once.
-        if (index >= 104 || index >= Mathf.FloorToInt(gameM.weekCurr / QuestionModel.gameDura * 104))
+        if (barIndex >= 104 || barIndex >= Mathf.FloorToInt(gameM.weekCurr / QuestionModel.gameDura * 104))
         {
             transform.Find("blackPanel/histogramPanel").GetComponent<AudioSource>().Stop();
         }
@@ -103,22 +103,22 @@ public class GameOverUIControl : MonoBehaviour
 
         //计算长期盈利
         float maxPeople = 0;
-        int dex = 0;
+        int lastPlayedWeek = 0;
         // Scans backwards for the last week with players; if none had any, maxPeople stays 0 and
-        // dex 0.
+        // lastPlayedWeek 0.
         for (int i = questionM.dauEveryWeek.Length - 1; i >= 0; i--)
         {
             if (questionM.dauEveryWeek[i] > 0)
             {
                 maxPeople = questionM.dauEveryWeek[i];
-                dex = i;
+                lastPlayedWeek = i;
                 break;
             }
         }
 
         // Long-term profit counts only if players lasted to the final slot of the array or the
         // caller asks for it; otherwise the row is hidden by shrinking it to zero size.
-        if (dex >= questionM.dauEveryWeek.Length - 1 || m_NeedLongP)
+        if (lastPlayedWeek >= questionM.dauEveryWeek.Length - 1 || m_NeedLongP)
         {
             // Last weekly player count times ARPUStand times 48 (12 × 4); e.g. 10000 players at
             // 0.5 gives 240000.
@@ -211,16 +211,16 @@ public class GameOverUIControl : MonoBehaviour
 
         // Chart scale never drops below 1,000,000 players, so small games keep short bars instead
         // of filling the height.
-        max = questionM.dauMax  > 100 * 10000 ? questionM.dauMax  : 100 * 10000;
+        chartMax = questionM.dauMax  > 100 * 10000 ? questionM.dauMax  : 100 * 10000;
 
-        // Update starts from the first week with players; if every week is zero, index equals the
+        // Update starts from the first week with players; if every week is zero, barIndex equals the
         // array length and no bar grows.
-        index = questionM.dauEveryWeek.Length;
+        barIndex = questionM.dauEveryWeek.Length;
         for (int i = 0; i < questionM.dauEveryWeek.Length; i++)
         {
             if (questionM.dauEveryWeek[i] != 0)
             {
-                index = i;
+                barIndex = i;
                 break;
             }
         }
@@ -261,7 +261,7 @@ public class GameOverUIControl : MonoBehaviour
     /// </summary>
     private string initTips()
     {
-        string[] b = new string[]{
+        string[] tips = new string[]{
             "团队的能力越高，就容易解决问题。",
             "团队的能力不足时，很容易产生不可预知的问题",
             "士气高昂时，大家可以发挥出更高的战斗力。",
@@ -296,15 +296,15 @@ public class GameOverUIControl : MonoBehaviour
         {
             if (QuestionModel.currentData[(int)QuestionModel.statusType.DAU] < 70 * 10000)
             {
-                tipsId.Add(b.Length - 3);
+                tipsId.Add(tips.Length - 3);
             }
             else if (QuestionModel.currentData[(int)QuestionModel.statusType.DAU] < 150 * 10000)
             {
-                tipsId.Add(b.Length - 2);
+                tipsId.Add(tips.Length - 2);
             }
             else
             {
-                tipsId.Add(b.Length - 1);
+                tipsId.Add(tips.Length - 1);
             }
         }
         else
@@ -339,45 +339,45 @@ public class GameOverUIControl : MonoBehaviour
             }
         }
 
-        // Entries from b.Length - 4 downward are counted from the end, so inserting a tip in the
+        // Entries from tips.Length - 4 downward are counted from the end, so inserting a tip in the
         // middle shifts which condition maps to which text.
-        if (index > 60)
+        if (barIndex > 60)
         {
-            tipsId.Add(b.Length - 4);
+            tipsId.Add(tips.Length - 4);
         }
 
         if (Profit < 0 && Profit + LongProfit > 0)
         {
-            tipsId.Add(b.Length - 5);
+            tipsId.Add(tips.Length - 5);
         }
 
         if (Profit < -2000 * 10000)
         {
-            tipsId.Add(b.Length - 6);
+            tipsId.Add(tips.Length - 6);
         }
         if (Profit + LongProfit > 2000 * 10000 && QuestionModel.instance.gameType != QuestionModel.GameType.RPG && QuestionModel.instance.gameType != QuestionModel.GameType.MOBA)
         {
-            tipsId.Add(b.Length - 7);
+            tipsId.Add(tips.Length - 7);
         }
 
         if (Profit + LongProfit > 1000 * 10000 && (int)QuestionModel.instance.gameScale < 2)
         {
-            tipsId.Add(b.Length - 8);
+            tipsId.Add(tips.Length - 8);
         }
 
         if (Profit < -500 * 10000 && (int)QuestionModel.instance.gameScale > 2)
         {
-            tipsId.Add(b.Length - 9);
+            tipsId.Add(tips.Length - 9);
         }
 
         if (QuestionModel.currentData[(int)QuestionModel.statusType.Fans] < 1500)
         {
-            tipsId.Add(b.Length - 10);
+            tipsId.Add(tips.Length - 10);
         }
 
         if (BossModel.instance.GoldCoin > 150)
         {
-            tipsId.Add(b.Length - 11);
+            tipsId.Add(tips.Length - 11);
         }
 
         tipsId.Add(8);
@@ -389,12 +389,12 @@ public class GameOverUIControl : MonoBehaviour
         id = tipsId[Random.Range(0, tipsId.Count)];
 
         // Falls back to tip 8 if an end-relative entry lands outside the array.
-        if (id < 0 || id >= b.Length)
+        if (id < 0 || id >= tips.Length)
         {
             id = 8;
         }
 
-        return b[id];
+        return tips[id];
     }
 
     /// <summary>
