@@ -12,7 +12,7 @@ public class QuestionUIView : MonoBehaviour {
 	private GameObject answerL;
 	private GameObject answerR;
 
-	private QuestionModel.QuestionSt questionView;
+	private QuestionModel.QuestionSt questionShown;
 
 	// Use this for initialization
 	void Start () {
@@ -27,21 +27,21 @@ public class QuestionUIView : MonoBehaviour {
 	}
 
 	public void enterAnim (QuestionModel.QuestionSt questionCurrent) {
-		questionView = questionCurrent;
+		questionShown = questionCurrent;
 		// 设置角色显示
-		transform.Find("rolePanel/roleName").GetComponent<Text>().text = questionView.roleTitle +" "+ questionView.roleName;
-		transform.Find("rolePanel/companyName").GetComponent<Text>().text = questionView.companyName;
-		GetRoleImage((int) questionView.roleImage);
+		transform.Find("rolePanel/roleName").GetComponent<Text>().text = questionShown.roleTitle +" "+ questionShown.roleName;
+		transform.Find("rolePanel/companyName").GetComponent<Text>().text = questionShown.companyName;
+		GetRoleImage(questionShown.roleImage);
 		// 设置问题显示
-		transform.Find("question").GetComponent<Text>().text = questionView.question;
+		transform.Find("question").GetComponent<Text>().text = questionShown.question;
 		transform.Find("question").GetComponent<RectTransform>().localScale = Vector2.one;
-		transform.Find("answerLeft").GetComponent<Text>().text = questionView.leftAnswer;
-		transform.Find("answerRight").GetComponent<Text>().text = questionView.rightAnswer;
+		transform.Find("answerLeft").GetComponent<Text>().text = questionShown.leftAnswer;
+		transform.Find("answerRight").GetComponent<Text>().text = questionShown.rightAnswer;
 		// 设置答案显示
 		transform.Find("ButtonLeft").GetComponent<RectTransform>().localScale = Vector2.one;
-		transform.Find("ButtonLeft/Text").GetComponent<Text>().text = questionView.leftAnswer;
+		transform.Find("ButtonLeft/Text").GetComponent<Text>().text = questionShown.leftAnswer;
 		transform.Find("ButtonRight").GetComponent<RectTransform>().localScale = Vector2.one;
-		transform.Find("ButtonRight/Text").GetComponent<Text>().text = questionView.rightAnswer;
+		transform.Find("ButtonRight/Text").GetComponent<Text>().text = questionShown.rightAnswer;
 
 		GetComponent<Animation>().Play("questionEnterAnimR");
 	}

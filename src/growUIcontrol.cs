@@ -243,22 +243,22 @@ public class growUIcontrol : MonoBehaviour
             GameObject mask = GameObject.Find("Canvas/Gen/GrowUIPanel/Gen/" + ((BossModel.BossCapa)i).ToString() + "/BarPanel/mask");
             // Bar width is progress within the current level times 66.7; halfway from 100 to 200
             // exp gives about 33.
-            float mlength = (BossExp[i] - BossLevelExp[i]) / (BossNextLevelExp[i] - BossLevelExp[i]) * 66.7f;
-            mask.GetComponent<RectTransform>().sizeDelta = new Vector2(mlength, 8.6f);
+            float barWidth = (BossExp[i] - BossLevelExp[i]) / (BossNextLevelExp[i] - BossLevelExp[i]) * 66.7f;
+            mask.GetComponent<RectTransform>().sizeDelta = new Vector2(barWidth, 8.6f);
         }
 
     }
 
     public void ShowLevelUp(int index, bool state)
     {
-        GameObject mask = GameObject.Find("Canvas/Gen/GrowUIPanel/Gen/" + ((BossModel.BossCapa)index).ToString());
+        GameObject capaPanel = GameObject.Find("Canvas/Gen/GrowUIPanel/Gen/" + ((BossModel.BossCapa)index).ToString());
         if (state)
         {
-            mask.transform.Find("LevelUp").GetComponent<RectTransform>().sizeDelta = new Vector2(7, 7);
+            capaPanel.transform.Find("LevelUp").GetComponent<RectTransform>().sizeDelta = new Vector2(7, 7);
         }
         else
         {
-            mask.transform.Find("LevelUp").GetComponent<RectTransform>().sizeDelta = new Vector2(0, 0);
+            capaPanel.transform.Find("LevelUp").GetComponent<RectTransform>().sizeDelta = new Vector2(0, 0);
         }
     }
 
