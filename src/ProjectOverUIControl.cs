@@ -28,8 +28,8 @@ public class ProjectOverUIControl : MonoBehaviour {
         transform.Find("back/Info/profit/num").GetComponent<Text>().text = UIManager.instance.dataNormali(QuestionModel.instance.GameProfit, 1);
         if (QuestionModel.instance.GameWeek >= QuestionModel.gameDura)
         {
-            float longFloat = QuestionModel.instance.dauEveryWeek[QuestionModel.instance.dauEveryWeek.Length - 1] * 20;
-            transform.Find("back/Info/Longprofit/num").GetComponent<Text>().text = UIManager.instance.dataNormali(longFloat, 1);
+            float longProfit = QuestionModel.instance.dauEveryWeek[QuestionModel.instance.dauEveryWeek.Length - 1] * 20;
+            transform.Find("back/Info/Longprofit/num").GetComponent<Text>().text = UIManager.instance.dataNormali(longProfit, 1);
         }
 
         transform.Find("back/Info/week/num").GetComponent<Text>().text = QuestionModel.instance.GameWeek.ToString("f0") + "周";

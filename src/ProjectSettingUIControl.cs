@@ -49,15 +49,15 @@ public class ProjectSettingUIControl : MonoBehaviour {
         string _name = GameObject.Find("Canvas/Gen/ProjectSettingPanel/Gen/GameName/InputField").GetComponent<InputField>().text;
         QuestionM.SetGameName(_name);
         QuestionModel.GameType gameType = QuestionModel.GameType.common;
-        ToggleGroup _gameTypeObj = GameObject.Find("Canvas/Gen/ProjectSettingPanel/Gen/GameType/Panel").GetComponent<ToggleGroup>(); ;
-        IEnumerable<Toggle> _gameType = _gameTypeObj.ActiveToggles();
+        ToggleGroup _gameTypeGroup = GameObject.Find("Canvas/Gen/ProjectSettingPanel/Gen/GameType/Panel").GetComponent<ToggleGroup>(); ;
+        IEnumerable<Toggle> _activeToggles = _gameTypeGroup.ActiveToggles();
 
-        foreach (Toggle getGameType in _gameType)
+        foreach (Toggle toggle in _activeToggles)
         {
-            if (getGameType.isOn)
+            if (toggle.isOn)
             {
-                QuestionM.SetGameType(getGameType.name);
-                gameType = (QuestionModel.GameType)System.Enum.Parse(typeof(QuestionModel.GameType), getGameType.name);
+                QuestionM.SetGameType(toggle.name);
+                gameType = (QuestionModel.GameType)System.Enum.Parse(typeof(QuestionModel.GameType), toggle.name);
             }
         }
 

@@ -43,9 +43,9 @@ public class RecordUIControl : MonoBehaviour {
 		// 初始化记录
 		GameObject.Find("Canvas/Gen/RecordPanel/back/Panel/mask/Panel/RecordTitle/RecordBar1/num").GetComponent<Text>().text = BossM.RoleNameList.Count + "/" + BossM.RoleCount;
 		// Bar width is the collected share times 81.5. For 5 of 20 roles that is 20.375.
-		GameObject.Find("Canvas/Gen/RecordPanel/back/Panel/mask/Panel/RecordTitle/RecordBar1/BarPanel/mask").GetComponent<RectTransform>().sizeDelta = new Vector2( ((float) BossM.RoleNameList.Count / (float) BossM.RoleCount * 81.5f), 6);
+		GameObject.Find("Canvas/Gen/RecordPanel/back/Panel/mask/Panel/RecordTitle/RecordBar1/BarPanel/mask").GetComponent<RectTransform>().sizeDelta = new Vector2( ((float) BossM.RoleNameList.Count / BossM.RoleCount * 81.5f), 6);
 		GameObject.Find("Canvas/Gen/RecordPanel/back/Panel/mask/Panel/RecordTitle/RecordBar2/num").GetComponent<Text>().text = BossM.EventIndexList.Count + "/" + BossM.EventCount;
-		GameObject.Find("Canvas/Gen/RecordPanel/back/Panel/mask/Panel/RecordTitle/RecordBar2/BarPanel/mask").GetComponent<RectTransform>().sizeDelta = new Vector2( ((float) BossM.EventIndexList.Count / (float) BossM.EventCount * 81.5f), 6);
+		GameObject.Find("Canvas/Gen/RecordPanel/back/Panel/mask/Panel/RecordTitle/RecordBar2/BarPanel/mask").GetComponent<RectTransform>().sizeDelta = new Vector2( ((float) BossM.EventIndexList.Count / BossM.EventCount * 81.5f), 6);
 		GameObject.Find("Canvas/Gen/RecordPanel/back/Panel/mask/Panel/RecordTitle/RecordNum1/num").GetComponent<Text>().text = BossM.HisMaxCompanyRank.ToString("f0");
 		GameObject.Find("Canvas/Gen/RecordPanel/back/Panel/mask/Panel/RecordTitle/RecordNum2/num").GetComponent<Text>().text = BossM.HisMaxCompanyAss.ToString("f0");
 		GameObject.Find("Canvas/Gen/RecordPanel/back/Panel/mask/Panel/RecordTitle/RecordNum3/num").GetComponent<Text>().text = BossM.HisMaxRank.ToString("f0");
@@ -57,7 +57,7 @@ public class RecordUIControl : MonoBehaviour {
 	public void InitSpecial () {
 		// 初始化特殊成就
 		for ( int i = 0; i < BossModel.SpecialCount; i++ ) {
-			GameObject spObj = GameObject.Instantiate(SpecialPre, Vector2.zero, Quaternion.identity) as GameObject;
+			GameObject spObj = GameObject.Instantiate(SpecialPre, Vector2.zero, Quaternion.identity);
 			spObj.transform.SetParent(GameObject.Find("Canvas/Gen/RecordPanel/back/Panel/mask/Panel/SpecialTitle").transform, false);
 			spObj.name = "Special";
 			spObj.transform.SetAsLastSibling();

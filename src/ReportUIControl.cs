@@ -63,20 +63,20 @@ public class ReportUIControl : MonoBehaviour
         initCommentList();
         base.transform.Find("commentPanel/Scrollbar").GetComponent<Scrollbar>().value = 1f;
         //战略信件
-        int rdNum = Random.Range(0, 100);
-        GameObject bt = base.transform.Find("Button").gameObject;
+        int tacticRoll = Random.Range(0, 100);
+        GameObject buttonPanel = base.transform.Find("Button").gameObject;
         // Random.Range(0, 100) gives 0..99 and the test is <=, so with tacticProba 50 the strategy
         // button appears for 51 of 100 draws.
-        if (rdNum <= tacticProba)
+        if (tacticRoll <= tacticProba)
         {
-            bt.transform.Find("Text").GetComponent<Text>().text = "战略调整";
+            buttonPanel.transform.Find("Text").GetComponent<Text>().text = "战略调整";
             // Listeners are added, not replaced; outAnimOnInvoke clears them before rebinding.
-            bt.transform.Find("Button").GetComponent<Button>().onClick.AddListener(createTacticUI);
+            buttonPanel.transform.Find("Button").GetComponent<Button>().onClick.AddListener(createTacticUI);
         }
         else
         {
-            bt.transform.Find("Text").GetComponent<Text>().text = "回复“1”";
-            bt.transform.Find("Button").GetComponent<Button>().onClick.AddListener(outAnim);
+            buttonPanel.transform.Find("Text").GetComponent<Text>().text = "回复“1”";
+            buttonPanel.transform.Find("Button").GetComponent<Button>().onClick.AddListener(outAnim);
         }
         //入场动画
         GetComponent<Animation>().Play("reportEnterAnim");
@@ -242,9 +242,9 @@ public class ReportUIControl : MonoBehaviour
     {
         // The button is rebound to outAnim alone, so a click during the 0.5 s delay closes the
         // report at once rather than opening a new panel.
-        GameObject bt = base.transform.Find("Button/Button").gameObject;
-        bt.GetComponent<Button>().onClick.RemoveAllListeners();
-        bt.GetComponent<Button>().onClick.AddListener(outAnim);
+        GameObject button = base.transform.Find("Button/Button").gameObject;
+        button.GetComponent<Button>().onClick.RemoveAllListeners();
+        button.GetComponent<Button>().onClick.AddListener(outAnim);
         Invoke("outAnim", 0.5f);
     }
     //退场动画
