@@ -12,15 +12,14 @@ public class tacticUIControl : MonoBehaviour
     {
         GameManage.instance.AddGameState(GameManage.GameState.LvOne);
         tacticModel tacticM = GameObject.Find("questionModel").GetComponent<tacticModel>();
-        foreach (tacticModel.tacticSt item in tacticM.tacticBank)
+        foreach (tacticModel.tacticSt tactic in tacticM.tacticBank)
         {
-            tacticModel.tacticSt tactic = item;
-            GameObject obj = Instantiate(TacticPre, Vector2.zero, Quaternion.identity);
-            obj.transform.SetParent(transform.Find("back/mask/Panel"), false);
-            obj.name = "Tactic" + tactic.index;
-            obj.transform.Find("Name").GetComponent<Text>().text = tactic.name;
-            obj.transform.Find("Info").GetComponent<Text>().text = tactic.info;
-            obj.GetComponent<Button>().onClick.AddListener(() => OnChooseTactic(tacticM, tactic));
+            GameObject tacticObj = Instantiate(TacticPre, Vector2.zero, Quaternion.identity);
+            tacticObj.transform.SetParent(transform.Find("back/mask/Panel"), false);
+            tacticObj.name = "Tactic" + tactic.index;
+            tacticObj.transform.Find("Name").GetComponent<Text>().text = tactic.name;
+            tacticObj.transform.Find("Info").GetComponent<Text>().text = tactic.info;
+            tacticObj.GetComponent<Button>().onClick.AddListener(() => OnChooseTactic(tacticM, tactic));
         }
         GetComponent<Animation>().Play("UIEnterAnim");
     }
