@@ -37,12 +37,12 @@ public class BoxUIcontrol : MonoBehaviour
         {
             if (CurrItemType == ItemType.Item && !item.StartsWith("ItemImage/"))
                 continue;
-            GameObject obj = Instantiate(ItemPre, Vector2.zero, Quaternion.identity);
-            obj.transform.SetParent(panel, false);
+            GameObject itemObj = Instantiate(ItemPre, Vector2.zero, Quaternion.identity);
+            itemObj.transform.SetParent(panel, false);
             // The name is "Item" and the item number, as ItemImageControl.ChangeItem reads it.
-            obj.name = "Item" + item.Replace("ItemImage/ItemImage", "");
-            obj.transform.Find("Image").GetComponent<Image>().sprite = Resources.Load<Sprite>(item);
-            obj.GetComponent<Button>().onClick.AddListener(() => OnChooseItem(obj));
+            itemObj.name = "Item" + item.Replace("ItemImage/ItemImage", "");
+            itemObj.transform.Find("Image").GetComponent<Image>().sprite = Resources.Load<Sprite>(item);
+            itemObj.GetComponent<Button>().onClick.AddListener(() => OnChooseItem(itemObj));
         }
     }
 

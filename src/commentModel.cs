@@ -142,7 +142,7 @@ public class commentModel : MonoBehaviour
         }
         if (m_Comment.paraPreQuestion.Count > 0)
         {
-            return m_Comment.paraPreQuestion.Exists(a => questionM.isTiggerQuestion(a));
+            return m_Comment.paraPreQuestion.Exists(trigger => questionM.isTiggerQuestion(trigger));
         }
         return true;
     }
