@@ -21,7 +21,7 @@ public class PersonDialogueControl : MonoBehaviour
     float DialogHeight;
     float offset = 20;
     int WordSize = 20;
-    float Weight = 260;
+    float Width = 260;
 
     struct DialogPos
     {
@@ -191,8 +191,8 @@ public class PersonDialogueControl : MonoBehaviour
             PDialogue.transform.Find("Text").GetComponent<Text>().text = TemStr;
             // Text height is rows times 1.2 times the font size. With width 260 and size 20 a row
             // holds 13 characters, so 30 characters give 3 rows and a height of 72.
-            float Temh = WordSize * 1.2f * CountTextRow(TemStr, WordSize, Weight);
-            PDialogue.transform.Find("Text").GetComponent<RectTransform>().sizeDelta = new Vector2(Weight, Temh);
+            float Temh = WordSize * 1.2f * CountTextRow(TemStr, WordSize, Width);
+            PDialogue.transform.Find("Text").GetComponent<RectTransform>().sizeDelta = new Vector2(Width, Temh);
             // One extra line of padding is added, then the bubble is kept at least 62 high. In the
             // 3-row example 72 becomes 96.
             Temh += WordSize * 1.2f;
@@ -279,8 +279,8 @@ public class PersonDialogueControl : MonoBehaviour
         Panel.transform.Find("Text").GetComponent<Text>().text = TemStr;
         Panel.transform.Find("Role/role").GetComponent<RoleUIControl>().ShowImage(BossImage);
 
-        float TemH = WordSize * 1.2f * CountTextRow(TemStr, WordSize, Weight);
-        Panel.transform.Find("Text").GetComponent<RectTransform>().sizeDelta = new Vector2(Weight, TemH);
+        float TemH = WordSize * 1.2f * CountTextRow(TemStr, WordSize, Width);
+        Panel.transform.Find("Text").GetComponent<RectTransform>().sizeDelta = new Vector2(Width, TemH);
         TemH += WordSize * 1.2f;
         TemH = TemH > 62 ? TemH : 62;
         Panel.transform.Find("Panel").GetComponent<RectTransform>().sizeDelta = new Vector2(70, TemH / 4);
@@ -400,12 +400,12 @@ public class PersonDialogueControl : MonoBehaviour
     }
 
     /// <summary>
-    /// The row count is ceil(length / characters per row), where characters per row is floor(Weight
-    /// / WordSize). If Weight is smaller than WordSize that value is 0 and the division throws.
+    /// The row count is ceil(length / characters per row), where characters per row is floor(Width
+    /// / WordSize). If Width is smaller than WordSize that value is 0 and the division throws.
     /// </summary>
-    public float CountTextRow(string text, int WordSize, float Weight)
+    public float CountTextRow(string text, int WordSize, float Width)
     {
-        int CharsPerRow = Mathf.FloorToInt(Weight / WordSize);
+        int CharsPerRow = Mathf.FloorToInt(Width / WordSize);
         int TextRow = Mathf.FloorToInt(text.Length / CharsPerRow);
         if (text.Length % CharsPerRow > 0)
         {
